@@ -124,7 +124,7 @@ namespace GrassTrack
 
 
 
-                    String uri = "https://api.pushover.net/1/messages.json";
+                    String uri = Properties.Settings.Default.ErrorReportUri;
                     String token = "YOUR_PUSHOVER_APP_TOKEN";
                     String user = "YOUR_PUSHOVER_USER_KEY";
 
@@ -160,7 +160,7 @@ namespace GrassTrack
                 // Opening the stream is enough. Nothing is read, and disposing it closes the
                 // request.
                 using (WebClient client = new WebClient())
-                using (client.OpenRead("http://www.google.co.nz"))
+                using (client.OpenRead(Properties.Settings.Default.ConnectionCheckUri))
                     return true;
             }
             catch

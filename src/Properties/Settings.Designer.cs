@@ -41,7 +41,7 @@ namespace GrassTrack.Properties {
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Auto")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Automatic")]
         public SerialConnectionType SerialConnectionType {
             get {
                 return ((SerialConnectionType)(this["SerialConnectionType"]));
@@ -117,6 +117,24 @@ namespace GrassTrack.Properties {
         public string GrassTrackVersion {
             get {
                 return ((string)(this["GrassTrackVersion"]));
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://api.pushover.net/1/messages.json")]
+        public string ErrorReportUri {
+            get {
+                return ((string)(this["ErrorReportUri"]));
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://www.google.co.nz")]
+        public string ConnectionCheckUri {
+            get {
+                return ((string)(this["ConnectionCheckUri"]));
             }
         }
         

@@ -121,6 +121,77 @@ namespace GrassTrack.Serial_Classes
         }
 
         /// <summary>
+        /// Reads an Intel HEX file into FLASHMEMORY (0xFF where the file has no data), erases the
+        /// application area below the bootloader, then writes and verifies every 64-byte block that
+        /// the file's data touches. Returns 0 on success, 1 on an unexpected record type, 2 when an
+        /// erase fails, 3 when a write fails and 4 when a verify fails.
+        /// </summary>
+        public static int WriteHexFileToApplicationMemory(string HexFile) {
+            updateProgress = 0;
+            FLASHMEMORY = Enumerable.Repeat((byte)0xFF, (int)FLASHMEMORY_SIZE).ToArray();
+            bool[] blockHasData = new bool[FLASHMEMORY_SIZE / WRITE_FLASH_BLOCKSIZE];
+            uint extendedAddress = 0;
+
+            foreach (string line in File.ReadAllLines(HexFile)) {
+                if (!line.StartsWith(":")) {
+                    continue;
+                }
+                // Record: length, address high and low, type, data..., checksum.
+                byte[] record = ConvertHexStringToByteArray(line.Trim().Substring(1));
+                uint address = extendedAddress + (uint)((record[1] << 8) | record[2]);
+
+                if (record[3] == 0x00) {
+                    for (uint i = 0; i < record[0]; i++) {
+                        FLASHMEMORY[address + i] = record[4 + i];
+                        blockHasData[(address + i) / WRITE_FLASH_BLOCKSIZE] = true;
+                    }
+                }
+                else if (record[3] == 0x01) {
+                    break;
+                }
+                else if (record[3] == 0x02) {
+                    extendedAddress = (uint)((record[4] << 8) | record[5]) << 4;
+                }
+                else if (record[3] == 0x04) {
+                    extendedAddress = (uint)((record[4] << 8) | record[5]) << 16;
+                }
+                else {
+                    return 1;
+                }
+            }
+
+            // The erase count is a byte, so the area is erased 255 pages at a time.
+            for (uint address = 0; address < BOOTLOADER_START; address += 255 * ERASE_FLASH_BLOCKSIZE) {
+                uint pages = Math.Min(255, (BOOTLOADER_START - address) / ERASE_FLASH_BLOCKSIZE);
+                if (EraseFlashMemory(address, (byte)pages) != 0) {
+                    return 2;
+                }
+                updateProgress = (int)(10 * (address + pages * ERASE_FLASH_BLOCKSIZE) / BOOTLOADER_START);
+            }
+
+            for (uint address = 0; address < BOOTLOADER_START; address += WRITE_FLASH_BLOCKSIZE) {
+                if (!blockHasData[address / WRITE_FLASH_BLOCKSIZE]) {
+                    continue;
+                }
+                byte[] block = new byte[WRITE_FLASH_BLOCKSIZE];
+                Array.Copy(FLASHMEMORY, address, block, 0, WRITE_FLASH_BLOCKSIZE);
+                if (WriteFlashMemory(address, block) != 0) {
+                    return 3;
+                }
+                if (VerifyFlashMemory(address, block) != 0) {
+                    return 4;
+                }
+                updateProgress = 10 + (int)(85 * (ulong)address / BOOTLOADER_START);
+            }
+
+            if (VerifyCRCs() != 0) {
+                return 4;
+            }
+            updateProgress = 100;
+            return 0;
+        }
+
+        /// <summary>
         /// Reads one framed reply byte by byte until an ETX that is not preceded by DLE, so an
         /// escaped ETX inside the payload does not end the frame. Returns null when a read throws
         /// (for example a serial timeout) or, with CheckCRCs set, when the CRC does not match.

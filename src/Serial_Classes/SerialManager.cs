@@ -80,7 +80,7 @@ namespace GrassTrack.Serial_Classes
         /// </summary>
         public static void SetTimeout(GrassMasterVersion grassmasterVersion)
         {
-            if (grassmasterVersion == GrassMasterVersion.PLUS)
+            if (grassmasterVersion == GrassMasterVersion.PRO)
             {
                 GT_Manager.GrassMaster_SerialPort.ReadTimeout = Timeout_GMP;
                 Console.WriteLine("SerialManager: ReadTimeout set to GMP : " + Timeout_GMP + " ms.");
@@ -105,6 +105,7 @@ namespace GrassTrack.Serial_Classes
         /// </summary>
         public static void Initialize()
         {
+            Event_AvailableSerialPorts_Changed += OnAvailableSerialPortsChanged;
             Console.WriteLine("*\tSerial Manager Initialized");
          
         }
@@ -243,7 +244,7 @@ namespace GrassTrack.Serial_Classes
 
             if (DownloadAllowed)
             {
-                if (Properties.Settings.Default.GrassMasterType == GrassMasterVersion.PLUS) //GM1/2 aren't sending us data, we're just reading it and running around in futile circles
+                if (Properties.Settings.Default.GrassMasterType == GrassMasterVersion.PRO) //GM1/2 aren't sending us data, we're just reading it and running around in futile circles
                 {
                     // The idle time only grows on ticks where no new line arrived since the last
                     // tick.
@@ -278,7 +279,7 @@ namespace GrassTrack.Serial_Classes
             }
 
 
-            if (Properties.Settings.Default.GrassMasterType == GrassMasterVersion.PLUS
+            if (Properties.Settings.Default.GrassMasterType == GrassMasterVersion.PRO
                 && Properties.Settings.Default.SerialConnectionType == SerialConnectionType.Automatic)
             {
                 UpdateConnections();
@@ -286,7 +287,7 @@ namespace GrassTrack.Serial_Classes
                     GrassMasterStatusText = "GM PRO Auto-connected on " + Properties.Settings.Default.AutoConnectionPort;
             }
 
-            if(Properties.Settings.Default.GrassMasterType == GrassMasterVersion.PLUS
+            if(Properties.Settings.Default.GrassMasterType == GrassMasterVersion.PRO
                 && Properties.Settings.Default.SerialConnectionType == SerialConnectionType.Manual)
             {
                 GrassMasterStatusText = "GM PRO Manually connected on " + Properties.Settings.Default.ManualConnectionPort;
@@ -473,7 +474,7 @@ namespace GrassTrack.Serial_Classes
                 {
                     if (Properties.Settings.Default.GrassMasterType == GrassMasterVersion.ONE)
                         statusPerc += 100f / 120;
-                    if (Properties.Settings.Default.GrassMasterType == GrassMasterVersion.PLUS || Properties.Settings.Default.GrassMasterType == GrassMasterVersion.TWO)
+                    if (Properties.Settings.Default.GrassMasterType == GrassMasterVersion.PRO || Properties.Settings.Default.GrassMasterType == GrassMasterVersion.TWO)
                         statusPerc += 100f / 200; //Download size is always 200/paddock buffer for gmpro.
                 }
 

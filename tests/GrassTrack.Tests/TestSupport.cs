@@ -1,0 +1,121 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace GrassTrack.Tests
+{
+    /// <summary>
+    /// The program's main window, built as Program.Main builds it, once for all tests.
+    /// </summary>
+    static class MainWindow
+    {
+        public static readonly GrassTrackForm Form = new GrassTrackForm();
+
+        public static T Field<T>(string name)
+        {
+            return (T)typeof(GrassTrackForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).GetValue(Form);
+        }
+
+        public static void Call(string name, params object[] args)
+        {
+            typeof(GrassTrackForm).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form, args);
+        }
+
+        /// <summary>
+        /// Runs the main window's tick until the condition holds.
+        /// </summary>
+        public static void TickUntil(Func<bool> condition, int seconds = 20)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(watch.Elapsed.TotalSeconds < seconds, "timed out");
+                Call("timer_Tick", null, EventArgs.Empty);
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Closes every message box that opens while it is alive, pressing the named button, and keeps
+    /// their texts.
+    /// </summary>
+    class MessageBoxCloser : IDisposable
+    {
+        public readonly StringBuilder Texts = new StringBuilder();
+        private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+
+        public MessageBoxCloser(string button = "OK")
+        {
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    Texts.AppendLine(box.Text + ": " + text.GetValue(box));
+                    box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick();
+                }
+            };
+            timer.Start();
+        }
+
+        public void Dispose()
+        {
+            timer.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// The meter stand-in on /dev/ttyUSB8, over the same link as the start command.
+    /// </summary>
+    class Meter : IDisposable
+    {
+        public const string Port = "/dev/ttyUSB8";
+        public static readonly string Top = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
+        public readonly string FlashFile = Path.GetTempFileName();
+        private readonly Process socat;
+        private readonly StringBuilder log = new StringBuilder();
+
+        public Meter(string dataFile)
+        {
+            string stub = Path.Combine(Top, "stubs/GrassMasterStub/bin/Debug/net48/GrassMasterStub.exe");
+            ProcessStartInfo start = new ProcessStartInfo("socat", "pty,link=" + Port + ",raw,echo=0 \"EXEC:mono " + stub + " " + Path.Combine(Top, "stubs/data", dataFile) + " " + FlashFile + "\"");
+            start.UseShellExecute = false;
+            start.RedirectStandardError = true;
+            start.EnvironmentVariables.Remove("LD_PRELOAD");
+            socat = Process.Start(start);
+            socat.ErrorDataReceived += (sender, e) => { lock (log) { log.AppendLine(e.Data); } };
+            socat.BeginErrorReadLine();
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!Log.Contains("ready") && watch.Elapsed.TotalSeconds < 20)
+            {
+                Thread.Sleep(50);
+            }
+        }
+
+        public string Log
+        {
+            get { lock (log) { return log.ToString(); } }
+        }
+
+        public void Dispose()
+        {
+            if (!socat.HasExited)
+            {
+                socat.Kill();
+            }
+            socat.WaitForExit();
+            File.Delete(FlashFile);
+        }
+    }
+}
