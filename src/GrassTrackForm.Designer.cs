@@ -174,6 +174,7 @@ namespace GrassTrack
             this.chart.MouseClick += new System.Windows.Forms.MouseEventHandler(this.chart_MouseClick);
             this.chart.MouseWheel += new System.Windows.Forms.MouseEventHandler(this.chart_MouseWheel);
             this.chart.MouseEnter += new System.EventHandler(this.chart_MouseEnter);
+            this.chart.MouseLeave += new System.EventHandler(this.chart_MouseLeave);
             this.cm_chart.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.mi_hidePaddock, this.mi_showAllPaddocks });
             this.cm_chart.Opening += new System.ComponentModel.CancelEventHandler(this.cm_chart_Opening);
             this.mi_hidePaddock.Text = "Hide paddock";
@@ -319,7 +320,6 @@ namespace GrassTrack
             // bw_firmware
             // 
             this.bw_firmware.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bw_firmware_DoWork);
-            this.bw_firmware.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bw_firmware_RunWorkerCompleted);
             // 
             // openHexFileDialog
             // 

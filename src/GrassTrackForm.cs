@@ -90,6 +90,14 @@ namespace GrassTrack
                 downloadProgress = Bootloader.FirmwareUpdateProgress();
                 statusBar.Value = Math.Min(100, downloadProgress);
                 t_status.Text = downloadStatus + " " + downloadProgress + "%";
+                if (downloadComplete)
+                {
+                    downloadStarted = false;
+                    statusBar.Value = 0;
+                    t_status.Text = downloadStatus;
+                    mi_download.Enabled = b_upload.Enabled = mi_updateFirmware.Enabled = mi_firmwareVersion.Enabled = true;
+                    MessageBox.Show(downloadStatus, "Update firmware");
+                }
             }
             timer.Start();
         }
@@ -123,7 +131,7 @@ namespace GrassTrack
 
         private void mi_download_Click(object sender, EventArgs e)
         {
-            if (SerialManager.DownloadAllowed || bw_firmware.IsBusy)
+            if (SerialManager.DownloadAllowed || downloadStarted)
             {
                 return;
             }
@@ -135,7 +143,7 @@ namespace GrassTrack
 
         private void mi_firmwareVersion_Click(object sender, EventArgs e)
         {
-            if (bw_firmware.IsBusy)
+            if (downloadStarted)
             {
                 return;
             }
@@ -153,7 +161,7 @@ namespace GrassTrack
 
         private void mi_updateFirmware_Click(object sender, EventArgs e)
         {
-            if (bw_firmware.IsBusy || SerialManager.DownloadAllowed || openHexFileDialog.ShowDialog(this) != DialogResult.OK)
+            if (downloadStarted || SerialManager.DownloadAllowed || openHexFileDialog.ShowDialog(this) != DialogResult.OK)
             {
                 return;
             }
@@ -166,20 +174,23 @@ namespace GrassTrack
             bw_firmware.RunWorkerAsync(openHexFileDialog.FileName);
         }
 
+        /// <summary>
+        /// Leaves the result in downloadStatus and sets downloadComplete; the tick reports it.
+        /// </summary>
         private void bw_firmware_DoWork(object sender, DoWorkEventArgs e)
         {
-            e.Result = SerialManager.InstallFirmware((string)e.Argument);
-        }
-
-        private void bw_firmware_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
-        {
-            downloadStarted = false;
-            downloadComplete = true;
-            downloadStatus = (e.Error == null && (int)e.Result == 0) ? "Firmware update successful." : "Firmware update failed.";
-            t_status.Text = downloadStatus;
-            statusBar.Value = 0;
-            mi_download.Enabled = b_upload.Enabled = mi_updateFirmware.Enabled = mi_firmwareVersion.Enabled = true;
-            MessageBox.Show(downloadStatus, "Update firmware");
+            downloadStatus = "Firmware update failed.";
+            try
+            {
+                if (SerialManager.InstallFirmware((string)e.Argument) == 0)
+                {
+                    downloadStatus = "Firmware update successful.";
+                }
+            }
+            finally
+            {
+                downloadComplete = true;
+            }
         }
 
         #endregion
@@ -398,6 +409,12 @@ namespace GrassTrack
             {
                 chartToolTip.Show(text, chart, e.X + 15, e.Y + 15);
             }
+        }
+
+        private void chart_MouseLeave(object sender, EventArgs e)
+        {
+            chartToolTipText = null;
+            chartToolTip.Hide(chart);
         }
 
         private void chartToolTip_Draw(object sender, DrawToolTipEventArgs e)

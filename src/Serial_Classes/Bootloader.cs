@@ -454,27 +454,11 @@ namespace GrassTrack.Serial_Classes
             List<byte> responseBytes = response.ToList();
 
             // Removes STX at the front and the CRC pair plus ETX at the end, leaving only the
-            // flash bytes.
+            // flash bytes. ReadResponse has already removed the escapes.
             responseBytes.RemoveAt(0);
             responseBytes.RemoveAt(responseBytes.Count - 1);
             responseBytes.RemoveAt(responseBytes.Count - 1);
             responseBytes.RemoveAt(responseBytes.Count - 1);
-
-            List<int> indices = new List<int>();
-            for (int i = 0; i < responseBytes.Count; i++) {
-                if (i > 0) {
-                    if (responseBytes[i] == STX || responseBytes[i] == ETX || responseBytes[i] == DLE) {
-                        if (responseBytes[i - 1] == DLE) {
-                            indices.Add(i - 1);
-                        }
-                    }
-                }
-            }
-            // Escape positions are removed from the highest to the lowest, so removing one does
-            // not shift the positions still waiting to be removed.
-            for (int i = indices.Count() - 1; i > 0; i--) {
-                responseBytes.RemoveAt(indices[i]);
-            }
 
 
             bool VerifyError = false;
