@@ -411,7 +411,7 @@ namespace GrassTrack
         /// <summary>
         /// Returns the live row collection, not a copy. In imperial mode the area cells are
         /// overwritten in place from acres to hectares, so the grid then shows hectares under an
-        /// "Area (ac)" header. A second call divides again: 10 ac becomes 4.047 ha, then 1.638.
+        /// "Area (ac)" header, and a second call would divide again, so UploadWindow calls it once.
         /// </summary>
         public static DataGridViewRowCollection DataRowsToUpload ()
         {

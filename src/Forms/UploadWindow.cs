@@ -18,9 +18,9 @@ namespace GrassTrack.Forms
         public UploadWindow()
         {
             InitializeComponent();
-            // Counted once here, while DoWork queries the rows again, so the two counts match only
-            // if the selection stays unchanged.
-            rowsToUpload = DataGridManager.DataRowsToUpload().Count;
+            // Only counted here: DataRowsToUpload, which DoWork calls, turns acres into hectares in
+            // place, so it must run once an upload.
+            rowsToUpload = DataGridManager.UploadDataGridEntriesCount();
             timer.Start();
         }
 

@@ -674,6 +674,8 @@ namespace GrassTrack.Serial_Classes
             catch (InvalidOperationException e)
             {
                 Console.WriteLine("SerialManager: Tried to upload a line to GMP but the port is CLOSED!  :  " + e.ToString());
+                MessageBox.Show("An error occured while uploading to the GrassMaster. Please try again", "Upload Failed");
+                uploadError = true;
             }
             catch (Exception e)
             {

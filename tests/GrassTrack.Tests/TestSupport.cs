@@ -32,12 +32,12 @@ namespace GrassTrack.Tests
         /// <summary>
         /// Runs the main window's tick until the condition holds.
         /// </summary>
-        public static void TickUntil(Func<bool> condition, int seconds = 20)
+        public static void TickUntil(Func<bool> condition, int seconds = 20, string what = "")
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (!condition())
             {
-                Assert.True(watch.Elapsed.TotalSeconds < seconds, "timed out");
+                Assert.True(watch.Elapsed.TotalSeconds < seconds, "timed out " + what + " with status " + Serial_Classes.SerialManager.GrassMasterStatusText + " on " + string.Join(",", System.IO.Ports.SerialPort.GetPortNames()));
                 Call("timer_Tick", null, EventArgs.Empty);
                 Application.DoEvents();
                 Thread.Sleep(20);
@@ -61,9 +61,10 @@ namespace GrassTrack.Tests
             {
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
                 {
-                    FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    Texts.AppendLine(box.Text + ": " + text.GetValue(box));
-                    box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick();
+                    Type type = box.GetType();
+                    Texts.AppendLine(box.Text + ": " + type.GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                    Button[] buttons = (Button[])type.GetField("buttons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                    buttons.First(b => b != null && b.Text.Replace("&", "") == button).PerformClick();
                 }
             };
             timer.Start();
@@ -110,10 +111,8 @@ namespace GrassTrack.Tests
 
         public void Dispose()
         {
-            if (!socat.HasExited)
-            {
-                socat.Kill();
-            }
+            // TERM, so that socat removes its link.
+            Process.Start("kill", socat.Id.ToString()).WaitForExit();
             socat.WaitForExit();
             File.Delete(FlashFile);
         }

@@ -1,0 +1,53 @@
+using System.Reflection;
+using System.Windows.Forms;
+using GrassTrack.Forms;
+using GrassTrack.Properties;
+using Xunit;
+
+namespace GrassTrack.Tests
+{
+    public class OptionsTests
+    {
+        static T Control<T>(OptionsWindow window, string name)
+        {
+            return (T)typeof(OptionsWindow).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
+        }
+
+        [Fact]
+        public void OkSavesTheChoicesAndTheGridsFollow()
+        {
+            GrassTrackForm form = MainWindow.Form;
+            Settings.Default.GrassMasterType = GrassMasterVersion.PRO;
+            using (OptionsWindow options = new OptionsWindow())
+            {
+                options.Show();
+                Control<ComboBox>(options, "cb_connection").SelectedIndex = 1;
+                Control<ComboBox>(options, "cb_port").Text = "/dev/ttyUSB8";
+                Control<ComboBox>(options, "cb_units").SelectedIndex = 1;
+                Control<ComboBox>(options, "cb_chartOrder").SelectedIndex = 1;
+                Control<Button>(options, "b_ok").PerformClick();
+                Assert.Equal(DialogResult.OK, options.DialogResult);
+            }
+            DataGridManager.ReloadColumnHeaders();
+            DataGridManager.RefreshColumnHeaders();
+
+            Settings.Default.Reload();
+            Assert.Equal(SerialConnectionType.Manual, Settings.Default.SerialConnectionType);
+            Assert.Equal("/dev/ttyUSB8", Settings.Default.ManualConnectionPort);
+            Assert.Equal(UnitsType.lb_ac, Settings.Default.Units);
+            Assert.Equal(ChartOrderingType.PaddockNumber, Settings.Default.ChartOrderingType);
+            Assert.Equal("Area (ac)", GT_Manager.RawData_GridView.Columns[2].HeaderText);
+            Assert.Equal("Area (ac)", GT_Manager.UploadData_GridView.Columns[2].HeaderText);
+
+            using (OptionsWindow options = new OptionsWindow())
+            {
+                options.Show();
+                Control<ComboBox>(options, "cb_units").SelectedIndex = 0;
+                Control<Button>(options, "b_cancel").PerformClick();
+            }
+            Settings.Default.Reload();
+            Assert.Equal(UnitsType.lb_ac, Settings.Default.Units);
+            Settings.Default.Reset();
+        }
+    }
+}
