@@ -17,7 +17,24 @@ namespace GrassTrack.Tests
     /// </summary>
     static class MainWindow
     {
-        public static readonly GrassTrackForm Form = new GrassTrackForm();
+        public static readonly GrassTrackForm Form = Start();
+
+        /// <summary>
+        /// As Program.Main: the splash, then the main window, shown.
+        /// </summary>
+        static GrassTrackForm Start()
+        {
+            SplashForm.ShowSplashScreen();
+            FieldInfo splash = typeof(SplashForm).GetField("loadingScreen", BindingFlags.NonPublic | BindingFlags.Static);
+            while (splash.GetValue(null) == null || !((Form)splash.GetValue(null)).IsHandleCreated)
+            {
+                Thread.Sleep(20);
+            }
+            GrassTrackForm form = new GrassTrackForm();
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
 
         public static T Field<T>(string name)
         {
