@@ -11,4 +11,4 @@ rm -rf "$run/test-home"
 export XDG_CONFIG_HOME=$run/test-home/config XDG_DATA_HOME=$run/test-home/data MONO_IOMAP=all
 xvfb-run -a -s "-screen 0 1280x800x24" env LD_PRELOAD="$run/ptyshim.so" \
   mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe \
-  tests/GrassTrack.Tests/bin/Debug/net48/GrassTrack.Tests.dll -noshadow "$@"
+  tests/GrassTrack.Tests/bin/Debug/net48/GrassTrack.Tests.dll -noshadow -noappdomain "$@"

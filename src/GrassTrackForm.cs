@@ -189,6 +189,7 @@ namespace GrassTrack
             }
             finally
             {
+                SerialManager.CloseSerialPort();
                 downloadComplete = true;
             }
         }
@@ -235,6 +236,10 @@ namespace GrassTrack
             statusBar.Value = 100;
             t_status.Text = "Download complete";
             RefreshFarmWalkList();
+            if (lb_farmWalks.Items.Count > 0)
+            {
+                lb_farmWalks.SelectedIndex = 0;
+            }
         }
 
         /// <summary>
@@ -255,10 +260,12 @@ namespace GrassTrack
         #region Farm walks
 
         /// <summary>
-        /// Lists the CSV files of the chosen model, newest first, and shows the newest.
+        /// Lists the CSV files of the chosen model, newest first, and shows the chosen one again
+        /// if it is still listed.
         /// </summary>
         private void RefreshFarmWalkList()
         {
+            object chosen = lb_farmWalks.SelectedItem;
             string prefix = new[] { "GMPDATA", "GM2DATA", "GM1DATA" }[(int)Settings.Default.GrassMasterType];
             lb_farmWalks.Items.Clear();
             foreach (FileInfo file in new DirectoryInfo(CSVFolder).GetFiles(prefix + "#*.csv").OrderByDescending(f => f.LastWriteTime))
@@ -269,10 +276,7 @@ namespace GrassTrack
             farmWalk = null;
             DataGridManager.ClearRawDataRows();
             ChartManager.DrawFarmwalk(new FarmWalk(), DateTime.MinValue, DateTime.MaxValue, 0, 0, new List<GrassType>());
-            if (lb_farmWalks.Items.Count > 0)
-            {
-                lb_farmWalks.SelectedIndex = 0;
-            }
+            lb_farmWalks.SelectedItem = chosen;
         }
 
         private void lb_farmWalks_SelectedIndexChanged(object sender, EventArgs e)

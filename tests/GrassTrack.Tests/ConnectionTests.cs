@@ -12,6 +12,7 @@ namespace GrassTrack.Tests
         {
             GrassTrackForm form = MainWindow.Form;
             Settings.Default.Reset();
+            SerialManager.CloseSerialPort();
             Settings.Default.SerialConnectionType = SerialConnectionType.Manual;
             Settings.Default.ManualConnectionPort = Meter.Port;
             using (new Meter("pro.txt"))
@@ -28,6 +29,7 @@ namespace GrassTrack.Tests
         {
             GrassTrackForm form = MainWindow.Form;
             Settings.Default.Reset();
+            SerialManager.CloseSerialPort();
             using (new Meter("pro.txt"))
             {
                 MainWindow.TickUntil(() => SerialManager.GrassMasterStatusText == "GM PRO Auto-connected on " + Meter.Port);

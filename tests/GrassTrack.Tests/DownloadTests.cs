@@ -28,13 +28,13 @@ namespace GrassTrack.Tests
             Settings.Default.ManualConnectionPort = Meter.Port;
             Settings.Default.GrassMasterType = model;
             ToolStripStatusLabel status = MainWindow.Field<ToolStripStatusLabel>("t_status");
-            using (new Meter(dataFile))
+            using (Meter meter = new Meter(dataFile))
             using (MessageBoxCloser closer = new MessageBoxCloser(answer))
             {
                 MainWindow.TickUntil(() => SerialManager.GrassMasterStatusText.Contains("connected on " + Meter.Port));
                 MainWindow.Call("mi_download_Click", null, EventArgs.Empty);
                 MainWindow.TickUntil(() => !SerialManager.DownloadAllowed && status.Text != "Downloading...", 90);
-                return closer.Texts.ToString();
+                return closer.Texts.ToString() + meter.Log;
             }
         }
 

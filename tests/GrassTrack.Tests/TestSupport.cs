@@ -63,15 +63,15 @@ namespace GrassTrack.Tests
     }
 
     /// <summary>
-    /// Closes every message box that opens while it is alive, pressing the named button, and keeps
-    /// their texts.
+    /// Closes every message box that opens while it is alive, pressing the first of the named
+    /// buttons that it has, and keeps their texts.
     /// </summary>
     class MessageBoxCloser : IDisposable
     {
         public readonly StringBuilder Texts = new StringBuilder();
         private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 
-        public MessageBoxCloser(string button = "OK")
+        public MessageBoxCloser(params string[] answers)
         {
             timer.Interval = 100;
             timer.Tick += delegate
@@ -81,7 +81,8 @@ namespace GrassTrack.Tests
                     Type type = box.GetType();
                     Texts.AppendLine(box.Text + ": " + type.GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
                     Button[] buttons = (Button[])type.GetField("buttons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-                    buttons.First(b => b != null && b.Text.Replace("&", "") == button).PerformClick();
+                    string[] choices = answers.Concat(new[] { "OK" }).ToArray();
+                    buttons.Where(b => b != null && choices.Contains(b.Text.Replace("&", ""))).OrderBy(b => Array.IndexOf(choices, b.Text.Replace("&", ""))).First().PerformClick();
                 }
             };
             timer.Start();
@@ -99,7 +100,7 @@ namespace GrassTrack.Tests
     class Meter : IDisposable
     {
         public const string Port = "/dev/ttyUSB8";
-        public static readonly string Top = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
+        public static readonly string Top = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Meter).Assembly.Location), "../../../../.."));
         public readonly string FlashFile = Path.GetTempFileName();
         private readonly Process socat;
         private readonly StringBuilder log = new StringBuilder();
