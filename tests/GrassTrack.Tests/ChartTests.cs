@@ -10,6 +10,7 @@ using Xunit;
 
 namespace GrassTrack.Tests
 {
+    [Collection("GrassTrack")]
     public class ChartTests
     {
         static Series Bars

@@ -5,6 +5,7 @@ using Xunit;
 
 namespace GrassTrack.Tests
 {
+    [Collection("GrassTrack")]
     public class ConnectionTests
     {
         [Fact]

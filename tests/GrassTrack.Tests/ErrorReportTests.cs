@@ -8,6 +8,7 @@ using Xunit;
 
 namespace GrassTrack.Tests
 {
+    [Collection("GrassTrack")]
     public class ErrorReportTests
     {
         const string Service = "http://127.0.0.1:8766/";

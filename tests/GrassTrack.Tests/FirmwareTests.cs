@@ -9,6 +9,7 @@ using Xunit;
 
 namespace GrassTrack.Tests
 {
+    [Collection("GrassTrack")]
     public class FirmwareTests
     {
         static void Setup()

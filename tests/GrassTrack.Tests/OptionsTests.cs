@@ -6,6 +6,7 @@ using Xunit;
 
 namespace GrassTrack.Tests
 {
+    [Collection("GrassTrack")]
     public class OptionsTests
     {
         static T Control<T>(OptionsWindow window, string name)

@@ -4,6 +4,7 @@ using Xunit;
 
 namespace GrassTrack.Tests
 {
+    [Collection("GrassTrack")]
     public class StartTests
     {
         [Fact]

@@ -12,6 +12,27 @@ using Xunit;
 
 namespace GrassTrack.Tests
 {
+    [CollectionDefinition("GrassTrack")]
+    public class GrassTrackCollection : ICollectionFixture<GrassTrackCollection.Ending>
+    {
+        /// <summary>
+        /// Disposes the windows and runs their finalizers while the display is still there: Mono's
+        /// double buffers fail when they are finalized at exit.
+        /// </summary>
+        public class Ending : IDisposable
+        {
+            public void Dispose()
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    form.Dispose();
+                }
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+            }
+        }
+    }
+
     /// <summary>
     /// The program's main window, built as Program.Main builds it, once for all tests.
     /// </summary>

@@ -7,6 +7,7 @@ using Xunit;
 
 namespace GrassTrack.Tests
 {
+    [Collection("GrassTrack")]
     public class UploadTests
     {
         static void Setup(UnitsType units)
