@@ -48,6 +48,7 @@ namespace GrassTrack.Forms
             this.l_port.Location = new System.Drawing.Point(10, 73);
             this.l_port.Size = new System.Drawing.Size(130, 20);
             this.l_port.Text = "Manual port";
+            this.cb_port.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cb_port.Location = new System.Drawing.Point(145, 70);
             this.cb_port.Name = "cb_port";
             this.cb_port.Size = new System.Drawing.Size(150, 21);

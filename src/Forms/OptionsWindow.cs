@@ -18,7 +18,7 @@ namespace GrassTrack.Forms
             cb_port.Items.AddRange(SerialPort.GetPortNames());
             cb_model.SelectedIndex = (int)Settings.Default.GrassMasterType;
             cb_connection.SelectedIndex = (int)Settings.Default.SerialConnectionType;
-            cb_port.Text = Settings.Default.ManualConnectionPort;
+            cb_port.SelectedItem = Settings.Default.ManualConnectionPort;
             cb_units.SelectedIndex = (int)Settings.Default.Units;
             cb_chartType.SelectedIndex = (int)Settings.Default.ChartType;
             cb_chartOrder.SelectedIndex = (int)Settings.Default.ChartOrderingType;
@@ -29,7 +29,7 @@ namespace GrassTrack.Forms
         {
             Settings.Default.GrassMasterType = (GrassMasterVersion)cb_model.SelectedIndex;
             Settings.Default.SerialConnectionType = (SerialConnectionType)cb_connection.SelectedIndex;
-            Settings.Default.ManualConnectionPort = cb_port.Text;
+            Settings.Default.ManualConnectionPort = (string)cb_port.SelectedItem ?? Settings.Default.ManualConnectionPort;
             Settings.Default.Units = (UnitsType)cb_units.SelectedIndex;
             Settings.Default.ChartType = (ChartType)cb_chartType.SelectedIndex;
             Settings.Default.ChartOrderingType = (ChartOrderingType)cb_chartOrder.SelectedIndex;

@@ -19,11 +19,12 @@ namespace GrassTrack.Tests
         {
             GrassTrackForm form = MainWindow.Form;
             Settings.Default.GrassMasterType = GrassMasterVersion.PRO;
+            using (new Meter("pro.txt"))
             using (OptionsWindow options = new OptionsWindow())
             {
                 options.Show();
                 Control<ComboBox>(options, "cb_connection").SelectedIndex = 1;
-                Control<ComboBox>(options, "cb_port").Text = "/dev/ttyUSB8";
+                Control<ComboBox>(options, "cb_port").SelectedItem = "/dev/ttyUSB8";
                 Control<ComboBox>(options, "cb_units").SelectedIndex = 1;
                 Control<ComboBox>(options, "cb_chartOrder").SelectedIndex = 1;
                 Control<Button>(options, "b_ok").PerformClick();
