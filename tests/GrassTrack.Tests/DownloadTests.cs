@@ -83,6 +83,7 @@ namespace GrassTrack.Tests
         [Theory]
         [InlineData("pro.txt", (int)GrassMasterVersion.TWO, "Data received did not match the expected GrassMaster version.")]
         [InlineData("pro_cancel.txt", (int)GrassMasterVersion.PRO, "Download was cancelled by the GrassMaster Pro.")]
+        [InlineData("../../tests/GrassTrack.Tests/pro_bad_records.txt", (int)GrassMasterVersion.PRO, "Invalid data received. Please disconnect the GrassMaster and try again.")]
         public void FailedDownloadSaysWhyAndWritesNothing(string dataFile, int model, string message)
         {
             string messages = Download(dataFile, (GrassMasterVersion)model);

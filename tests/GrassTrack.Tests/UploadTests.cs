@@ -86,6 +86,10 @@ namespace GrassTrack.Tests
                 Assert.Null(Upload());
                 Assert.Contains("No paddocks have been entered.", closer.Texts.ToString());
                 Assert.Contains("Paddock numbers must be integers within the range of 1 to 800.", closer.Texts.ToString());
+                GT_Manager.UploadData_GridView.Rows.Clear();
+                Add(9, "Big", 1000, "Chicory");
+                Assert.Null(Upload());
+                Assert.Contains("Area values must be within the range of 0 to 999.9.", closer.Texts.ToString());
             }
             Assert.True(MainWindow.Form.Enabled);
         }
