@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.IO.Ports;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
@@ -31,10 +32,17 @@ namespace GrassTrack
         public static void Update(float deltaTime)
         {
             // Mono never raises SerialPort.DataReceived, so each waiting line is handed to the
-            // receive handler here.
-            while (SerialManager.DownloadAllowed && GrassMaster_SerialPort.IsOpen && GrassMaster_SerialPort.BytesToRead > 0)
+            // receive handler here. A port that has vanished is left to SerialManager.Update.
+            try
             {
-                SerialManager.HandleIncomingData(GrassMaster_SerialPort, null);
+                while (SerialManager.DownloadAllowed && GrassMaster_SerialPort.IsOpen && GrassMaster_SerialPort.BytesToRead > 0)
+                {
+                    SerialManager.HandleIncomingData(GrassMaster_SerialPort, null);
+                }
+            }
+            catch (IOException e)
+            {
+                Console.WriteLine("GT_Manager: the serial port cannot be read : " + e.Message);
             }
 
             SerialManager.Update(deltaTime);

@@ -81,25 +81,31 @@ namespace GrassTrack
         private void timer_Tick(object sender, EventArgs e)
         {
             timer.Stop();
-            DateTime now = DateTime.Now;
-            GT_Manager.Update((float)(now - lastTick).TotalMilliseconds);
-            lastTick = now;
-
-            if (downloadStarted)
+            try
             {
-                downloadProgress = Bootloader.FirmwareUpdateProgress();
-                statusBar.Value = Math.Min(100, downloadProgress);
-                t_status.Text = downloadStatus + " " + downloadProgress + "%";
-                if (downloadComplete)
+                DateTime now = DateTime.Now;
+                GT_Manager.Update((float)(now - lastTick).TotalMilliseconds);
+                lastTick = now;
+
+                if (downloadStarted)
                 {
-                    downloadStarted = false;
-                    statusBar.Value = 0;
-                    t_status.Text = downloadStatus;
-                    mi_download.Enabled = b_upload.Enabled = mi_updateFirmware.Enabled = mi_firmwareVersion.Enabled = true;
-                    MessageBox.Show(downloadStatus, "Update firmware");
+                    downloadProgress = Bootloader.FirmwareUpdateProgress();
+                    statusBar.Value = Math.Min(100, downloadProgress);
+                    t_status.Text = downloadStatus + " " + downloadProgress + "%";
+                    if (downloadComplete)
+                    {
+                        downloadStarted = false;
+                        statusBar.Value = 0;
+                        t_status.Text = downloadStatus;
+                        mi_download.Enabled = b_upload.Enabled = mi_updateFirmware.Enabled = mi_firmwareVersion.Enabled = true;
+                        MessageBox.Show(downloadStatus, "Update firmware");
+                    }
                 }
             }
-            timer.Start();
+            finally
+            {
+                timer.Start();
+            }
         }
 
         #region Menus

@@ -160,9 +160,16 @@ namespace GrassTrack.Serial_Classes
         {
 
             // $C is written before the port is closed. Closing first would reopen the port inside
-            // WriteLine.
-            WriteLine("$C"); //command GrassMaster to stop dump data
-            Console.WriteLine("SerialManager: Sent $C");
+            // WriteLine. A port that has vanished cannot take it, and the download stops all the same.
+            try
+            {
+                WriteLine("$C"); //command GrassMaster to stop dump data
+                Console.WriteLine("SerialManager: Sent $C");
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("SerialManager: Could not send $C : " + e.Message);
+            }
             ClearDownloadedData();
             CloseSerialPort();
             DownloadAllowed = false;

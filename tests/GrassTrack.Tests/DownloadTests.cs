@@ -18,6 +18,23 @@ namespace GrassTrack.Tests
         /// </summary>
         internal static string Download(string dataFile, GrassMasterVersion model, string answer = "OK")
         {
+            Prepare(model);
+            ToolStripStatusLabel status = MainWindow.Field<ToolStripStatusLabel>("t_status");
+            using (Meter meter = new Meter(dataFile))
+            using (MessageBoxCloser closer = new MessageBoxCloser(answer))
+            {
+                MainWindow.TickUntil(() => SerialManager.GrassMasterStatusText.Contains("connected on " + Meter.Port));
+                MainWindow.Call("mi_download_Click", null, EventArgs.Empty);
+                MainWindow.TickUntil(() => !SerialManager.DownloadAllowed && status.Text != "Downloading...", 90);
+                return closer.Texts.ToString() + meter.Log;
+            }
+        }
+
+        /// <summary>
+        /// An empty CSV folder, and the model on the meter's port in Manual mode.
+        /// </summary>
+        static void Prepare(GrassMasterVersion model)
+        {
             GrassTrackForm form = MainWindow.Form;
             foreach (string file in Directory.GetFiles(GrassTrackForm.CSVFolder))
             {
@@ -28,15 +45,7 @@ namespace GrassTrack.Tests
             Settings.Default.SerialConnectionType = SerialConnectionType.Manual;
             Settings.Default.ManualConnectionPort = Meter.Port;
             Settings.Default.GrassMasterType = model;
-            ToolStripStatusLabel status = MainWindow.Field<ToolStripStatusLabel>("t_status");
-            using (Meter meter = new Meter(dataFile))
-            using (MessageBoxCloser closer = new MessageBoxCloser(answer))
-            {
-                MainWindow.TickUntil(() => SerialManager.GrassMasterStatusText.Contains("connected on " + Meter.Port));
-                MainWindow.Call("mi_download_Click", null, EventArgs.Empty);
-                MainWindow.TickUntil(() => !SerialManager.DownloadAllowed && status.Text != "Downloading...", 90);
-                return closer.Texts.ToString() + meter.Log;
-            }
+            SerialManager.CloseSerialPort();
         }
 
         [Fact]
@@ -91,6 +100,24 @@ namespace GrassTrack.Tests
             Assert.Contains(message, messages);
             Assert.Empty(Directory.GetFiles(GrassTrackForm.CSVFolder));
             Assert.False(GT_Manager.GrassMaster_SerialPort.IsOpen);
+        }
+    
+        [Fact]
+        public void MeterVanishingEndsTheDownload()
+        {
+            Prepare(GrassMasterVersion.TWO);
+            using (new MessageBoxCloser())
+            {
+                using (new Meter("../../tests/GrassTrack.Tests/gm2_partial.txt"))
+                {
+                    MainWindow.TickUntil(() => SerialManager.GrassMasterStatusText.Contains("connected on " + Meter.Port));
+                    MainWindow.Call("mi_download_Click", null, EventArgs.Empty);
+                    MainWindow.TickUntil(() => SerialManager.LinesReceived() == 53);
+                }
+                MainWindow.TickUntil(() => !SerialManager.DownloadAllowed);
+            }
+            Assert.Equal("GrassMaster disconnected during the download", MainWindow.Field<ToolStripStatusLabel>("t_status").Text);
+            Assert.Empty(Directory.GetFiles(GrassTrackForm.CSVFolder));
         }
     }
 }
