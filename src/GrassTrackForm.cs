@@ -45,7 +45,6 @@ namespace GrassTrack
             SerialManager.Initialize();
             DataGridManager.Initialize();
             DataGridManager.CreateUploadDataColumns();
-            DataGridManager.RefreshColumnHeaders();
             ChartManager.Initialize();
             SerialManager.DetermineBaudRate();
             SerialManager.SetTimeout(Settings.Default.GrassMasterType);
