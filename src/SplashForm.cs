@@ -20,6 +20,10 @@ namespace GrassTrack
             thread.IsBackground = true;
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
+            // Mono's GDI+ text calls are not safe from two threads at once, so the main window is
+            // only built once the splash window exists.
+            while (loadingScreen == null || !loadingScreen.IsHandleCreated)
+                Thread.Sleep(10);
         }
 
         private static void ShowForm()

@@ -46,11 +46,6 @@ namespace GrassTrack.Tests
         static GrassTrackForm Start()
         {
             SplashForm.ShowSplashScreen();
-            FieldInfo splash = typeof(SplashForm).GetField("loadingScreen", BindingFlags.NonPublic | BindingFlags.Static);
-            while (splash.GetValue(null) == null || !((Form)splash.GetValue(null)).IsHandleCreated)
-            {
-                Thread.Sleep(20);
-            }
             GrassTrackForm form = new GrassTrackForm();
             form.Show();
             Application.DoEvents();
