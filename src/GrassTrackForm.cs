@@ -101,6 +101,12 @@ namespace GrassTrack
                     }
                 }
             }
+            catch (Exception ex)
+            {
+                // Reported while the timer is stopped, so the report's prompt cannot run the tick
+                // again.
+                Application.OnThreadException(ex);
+            }
             finally
             {
                 timer.Start();

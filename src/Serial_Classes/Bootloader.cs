@@ -926,6 +926,11 @@ namespace GrassTrack.Serial_Classes
             int individualRecordNumberLog = 0;
             int vLineCount = 0;
 
+            // A download without its header line holds no data.
+            if (downloadedLines.Count < 2) {
+                return false;
+            }
+
             for (int i = 0; i < downloadedLines.Count; i++) {
                 string ss = downloadedLines[i];
                 vLineCount++;

@@ -150,10 +150,17 @@ namespace GrassTrack.Serial_Classes
             }           
 
             // This is sent even when the setup above failed. WriteLine tries to open the port
-            // again itself.
-            WriteLine("$D"); //Send command to GM to get it to dump data
+            // again itself; a meter that is not there sends no data, and the download ends as invalid.
+            try
+            {
+                WriteLine("$D"); //Send command to GM to get it to dump data
 
-            Console.WriteLine("SerialManager: Sent $D");
+                Console.WriteLine("SerialManager: Sent $D");
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("SerialManager: Could not send $D : " + e.Message);
+            }
         }
 
         public static void StopDownload()

@@ -33,7 +33,7 @@ namespace GrassTrack.Tests
         /// <summary>
         /// An empty CSV folder, and the model on the meter's port in Manual mode.
         /// </summary>
-        static void Prepare(GrassMasterVersion model)
+        internal static void Prepare(GrassMasterVersion model)
         {
             GrassTrackForm form = MainWindow.Form;
             foreach (string file in Directory.GetFiles(GrassTrackForm.CSVFolder))
@@ -101,7 +101,21 @@ namespace GrassTrack.Tests
             Assert.Empty(Directory.GetFiles(GrassTrackForm.CSVFolder));
             Assert.False(GT_Manager.GrassMaster_SerialPort.IsOpen);
         }
-    
+
+        [Fact]
+        public void WithNoMeterTheDownloadEndsAsInvalid()
+        {
+            Prepare(GrassMasterVersion.PRO);
+            using (MessageBoxCloser closer = new MessageBoxCloser())
+            {
+                MainWindow.TickUntil(() => SerialManager.GrassMasterStatusText == "GrassMaster disconnected");
+                MainWindow.Call("mi_download_Click", null, EventArgs.Empty);
+                MainWindow.TickUntil(() => !SerialManager.DownloadAllowed);
+                Assert.Contains("Invalid data received. Please disconnect the GrassMaster and try again.", closer.Texts.ToString());
+            }
+            Assert.Equal("Download invalid", MainWindow.Field<ToolStripStatusLabel>("t_status").Text);
+        }
+
         [Fact]
         public void MeterVanishingEndsTheDownload()
         {

@@ -45,6 +45,8 @@ namespace GrassTrack.Tests
         /// </summary>
         static GrassTrackForm Start()
         {
+            // Program.Main reports an exception on the UI thread; here the test that meets it fails.
+            Application.ThreadException += (sender, e) => { throw e.Exception; };
             SplashForm.ShowSplashScreen();
             GrassTrackForm form = new GrassTrackForm();
             form.Show();
