@@ -90,19 +90,15 @@ namespace GrassTrack.Forms
                         // it themselves.
                         return;
                     }
+                    SerialManager.UploadRowToGrassMaster(row);
                     if(SerialManager.uploadError)
                     {
                         backgroundWorker1.CancelAsync();
                         abortUpload = true;
                         break;                        
                     }
-                    else
-                    {
-                        SerialManager.UploadRowToGrassMaster(row);
-                        rowsUploaded += 1;
-                        System.Threading.Thread.Sleep(50);
-
-                    }
+                    rowsUploaded += 1;
+                    System.Threading.Thread.Sleep(50);
                 }
                 SerialManager.StopUpload();
                 Console.WriteLine("GT: UPLOAD COMPLETE");

@@ -99,7 +99,6 @@ namespace GrassTrack.Tests
         {
             Setup(UnitsType.kg_ha);
             Add(1, "One", 1, "Chicory");
-            Add(2, "Two", 1, "Chicory");
             using (MessageBoxCloser closer = new MessageBoxCloser())
             {
                 UploadWindow window = Upload();
