@@ -190,16 +190,14 @@ namespace GrassTrack
         /// </summary>
         private void bw_firmware_DoWork(object sender, DoWorkEventArgs e)
         {
-            downloadStatus = "Firmware update failed.";
+            bool installed = false;
             try
             {
-                if (SerialManager.InstallFirmware((string)e.Argument) == 0)
-                {
-                    downloadStatus = "Firmware update successful.";
-                }
+                installed = SerialManager.InstallFirmware((string)e.Argument) == 0;
             }
             finally
             {
+                downloadStatus = installed ? "Firmware update successful." : "Firmware update failed.";
                 SerialManager.CloseSerialPort();
                 downloadComplete = true;
             }

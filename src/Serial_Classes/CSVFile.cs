@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Text;
 
 namespace GrassTrack.Serial_Classes
 {
@@ -13,7 +11,7 @@ namespace GrassTrack.Serial_Classes
     }
 
     /// <summary>
-    /// Writes CSVRows to a file. A cell holding a comma, a quote or a line break is quoted.
+    /// Writes CSVRows to a file, the cells joined by commas.
     /// </summary>
     class CSVFileWriter : StreamWriter
     {
@@ -23,7 +21,7 @@ namespace GrassTrack.Serial_Classes
 
         public void WriteRow(CSVRow row)
         {
-            WriteLine(string.Join(",", row.Select(cell => cell.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0 ? cell : "\"" + cell.Replace("\"", "\"\"") + "\"")));
+            WriteLine(string.Join(",", row));
         }
     }
 
@@ -42,40 +40,12 @@ namespace GrassTrack.Serial_Classes
         public bool ReadRow(CSVRow row)
         {
             row.Clear();
-            if (Peek() < 0)
+            string line = ReadLine();
+            if (line == null)
             {
                 return false;
             }
-
-            StringBuilder cell = new StringBuilder();
-            bool quoted = false;
-            while (true)
-            {
-                int c = Read();
-                if (c < 0 || (!quoted && c == '\n'))
-                {
-                    break;
-                }
-
-                if (quoted && c == '"' && Peek() == '"')
-                {
-                    cell.Append((char)Read());
-                }
-                else if (c == '"')
-                {
-                    quoted = !quoted;
-                }
-                else if (!quoted && c == ',')
-                {
-                    row.Add(cell.ToString());
-                    cell.Clear();
-                }
-                else if (quoted || c != '\r')
-                {
-                    cell.Append((char)c);
-                }
-            }
-            row.Add(cell.ToString());
+            row.AddRange(line.Split(','));
             return true;
         }
     }

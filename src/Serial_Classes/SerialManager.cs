@@ -336,8 +336,6 @@ namespace GrassTrack.Serial_Classes
 
             if (!CurrentAvailableSerialPorts.OrderBy(x => x).SequenceEqual(LastAvailableSerialPorts.OrderBy(x => x)))
             {
-                // OnAvailableSerialPortsChanged only runs if something subscribes it to this
-                // event.
                 Event_AvailableSerialPorts_Changed(null, EventArgs.Empty); //Dispatch the event that we updated our list of serial ports.
             }
 

@@ -127,15 +127,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public string Name;
         public Axis AxisX = new Axis(true);
         public Axis AxisY = new Axis(false);
-
-        public ChartArea()
-        {
-        }
-
-        public ChartArea(string name)
-        {
-            Name = name;
-        }
     }
 
     public class AxisScrollBar

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using GrassTrack.Forms;
@@ -14,24 +16,44 @@ namespace GrassTrack.Tests
             return (T)typeof(OptionsWindow).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
         }
 
+        /// <summary>
+        /// File > Options on the main window, where choose makes the choices and closes the dialog.
+        /// </summary>
+        static void Options(Action<OptionsWindow> choose)
+        {
+            using (Timer timer = new Timer())
+            {
+                timer.Interval = 100;
+                timer.Tick += delegate
+                {
+                    OptionsWindow options = Application.OpenForms.OfType<OptionsWindow>().FirstOrDefault();
+                    if (options != null)
+                    {
+                        timer.Stop();
+                        choose(options);
+                    }
+                };
+                timer.Start();
+                MainWindow.Call("mi_options_Click", null, EventArgs.Empty);
+            }
+        }
+
         [Fact]
         public void OkSavesTheChoicesAndTheGridsFollow()
         {
             GrassTrackForm form = MainWindow.Form;
             Settings.Default.GrassMasterType = GrassMasterVersion.PRO;
             using (new Meter("pro.txt"))
-            using (OptionsWindow options = new OptionsWindow())
             {
-                options.Show();
-                Control<ComboBox>(options, "cb_connection").SelectedIndex = 1;
-                Control<ComboBox>(options, "cb_port").SelectedItem = "/dev/ttyUSB8";
-                Control<ComboBox>(options, "cb_units").SelectedIndex = 1;
-                Control<ComboBox>(options, "cb_chartOrder").SelectedIndex = 1;
-                Control<Button>(options, "b_ok").PerformClick();
-                Assert.Equal(DialogResult.OK, options.DialogResult);
+                Options(options =>
+                {
+                    Control<ComboBox>(options, "cb_connection").SelectedIndex = 1;
+                    Control<ComboBox>(options, "cb_port").SelectedItem = "/dev/ttyUSB8";
+                    Control<ComboBox>(options, "cb_units").SelectedIndex = 1;
+                    Control<ComboBox>(options, "cb_chartOrder").SelectedIndex = 1;
+                    Control<Button>(options, "b_ok").PerformClick();
+                });
             }
-            DataGridManager.ReloadColumnHeaders();
-            DataGridManager.RefreshColumnHeaders();
 
             Settings.Default.Reload();
             Assert.Equal(SerialConnectionType.Manual, Settings.Default.SerialConnectionType);
@@ -41,12 +63,11 @@ namespace GrassTrack.Tests
             Assert.Equal("Area (ac)", GT_Manager.RawData_GridView.Columns[2].HeaderText);
             Assert.Equal("Area (ac)", GT_Manager.UploadData_GridView.Columns[2].HeaderText);
 
-            using (OptionsWindow options = new OptionsWindow())
+            Options(options =>
             {
-                options.Show();
                 Control<ComboBox>(options, "cb_units").SelectedIndex = 0;
                 Control<Button>(options, "b_cancel").PerformClick();
-            }
+            });
             Settings.Default.Reload();
             Assert.Equal(UnitsType.lb_ac, Settings.Default.Units);
             Settings.Default.Reset();
