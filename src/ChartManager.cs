@@ -141,7 +141,7 @@ namespace GrassTrack
             GT_Manager.Chart.Series["debug"].BorderDashStyle = ChartDashStyle.Dash;
             GT_Manager.Chart.Series["debug"].Enabled = false;
 
-            chartDrawFont = new Font(SystemFonts.CaptionFont.SystemFontName, 9);
+            chartDrawFont = new Font(SystemFonts.CaptionFont.FontFamily, 9);
             chartDrawBrush = Brushes.Black;
 
             Console.WriteLine ("*\tChart Manager Initialized");
@@ -303,15 +303,14 @@ namespace GrassTrack
             //if it shouldnt be ordered, draw by paddock number
             else if (GrassTrack.Properties.Settings.Default.ChartOrderingType == GrassTrack.ChartOrderingType.PaddockNumber)
             {
-                // Here XValue comes from the index in pointList rather than from a running count
-                // of added bars, so each skipped zero-value point leaves an empty slot at that
-                // position.
+                // XValue comes from the count of bars already added, so a skipped zero-value point
+                // leaves no empty slot and the last bar stays within the X axis.
                 for (int i = 0; i < pointList.Count(); i++)
                 {
                     //don't add 0 point data
                     if (pointList[i].YValues[0] != 0)
                     {
-                        pointList[i].XValue = (i + 0.5); //adding half-point to prevent clipping of first bar: cpu hog but required otherwise points might not show
+                        pointList[i].XValue = (GT_Manager.Chart.Series["ChartData"].Points.Count + 0.5); //adding half-point to prevent clipping of first bar: cpu hog but required otherwise points might not show
                         GT_Manager.Chart.Series["ChartData"].Points.Add(pointList[i]);
                     }
                 }
@@ -492,11 +491,16 @@ namespace GrassTrack
             float maxSize = 15;
             // Font size shrinks as more bars are in view. For example, a chart 1000 px wide
             // showing 20 bars gives 0.4 * 1000 / 20 = 20, which the next check caps at 15.
-            chartDrawFont = new Font(chartDrawFont.FontFamily, (0.4f * GT_Manager.Chart.Width) / ScaleViewWidth());
+            // The font it replaces is disposed, so a repaint leaves no font behind.
+            Font previousFont = chartDrawFont;
+            chartDrawFont = new Font(previousFont.FontFamily, (0.4f * GT_Manager.Chart.Width) / ScaleViewWidth());
+            previousFont.Dispose();
 
             if (chartDrawFont.Size >= maxSize)
             {
-                chartDrawFont = new Font(chartDrawFont.FontFamily, maxSize);
+                previousFont = chartDrawFont;
+                chartDrawFont = new Font(previousFont.FontFamily, maxSize);
+                previousFont.Dispose();
             }
 
             if (GT_Manager.Chart.Series["ChartData"].Points.Count == 0)

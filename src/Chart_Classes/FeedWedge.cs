@@ -47,9 +47,9 @@ namespace GrassTrack.Chart_Classes
             // throwing, and every later surplus is then non-finite. Example: 2500 to 1500 over x 0
             // to 10 gives a gradient of -100.
             FeedWedge.Gradient = (PostgrazeCover - PregrazeCover) / (EndPoint - StartPoint);
-            // The start cover is used as the intercept, which is only correct when StartPoint is
-            // 0; otherwise the line is shifted by StartPoint times Gradient.
-            FeedWedge.Y_Intercept = PregrazeCover;
+            // The intercept is the line's value at x = 0, so the line passes through the start
+            // cover at StartPoint.
+            FeedWedge.Y_Intercept = PregrazeCover - (FeedWedge.Gradient * StartPoint);
         }
         /// <summary>
         /// Calculates and returns the Feedwedge's corresponding y-value at a given x-value

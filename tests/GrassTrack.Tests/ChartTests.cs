@@ -72,6 +72,12 @@ namespace GrassTrack.Tests
 
             ShowWalk(ChartOrderingType.PaddockNumber);
             Assert.Equal(new[] { 1, 2, 3, 4 }, PaddocksDrawn());
+
+            // A measured paddock with no cover leaves no empty slot on the X axis.
+            ((Paddock_GM_PRO)MainWindow.Field<FarmWalk>("farmWalk").Paddocks[1]).averageGrass_kg_per_ha = 0;
+            MainWindow.Call("DrawChart");
+            Assert.Equal(new[] { 1, 3, 4 }, PaddocksDrawn());
+            Assert.Equal(new[] { 0.5, 1.5, 2.5 }, Bars.Points.Select(p => p.XValue));
         }
 
         [Fact]
