@@ -38,9 +38,9 @@ namespace GrassTrack.DataGrid_Classes
             p_equation_col.HeaderText = "Equation (kg/ha)";
             p_offset_col.HeaderText = "Offset";
             p_date_col.HeaderText = "Download date";
-            // "hh" is the 12-hour clock with no AM/PM, so 09:00 and 21:00 both show as 09:00. The
-            // quoted slashes keep "/" literal instead of the culture's date separator.
-            p_date_col.DefaultCellStyle.Format = "dd'/'MM'/'yyyy hh:mm";
+            // "HH" is the 24-hour clock, so 09:00 and 21:00 stay apart. The quoted slashes keep
+            // "/" literal instead of the culture's date separator.
+            p_date_col.DefaultCellStyle.Format = "dd'/'MM'/'yyyy HH:mm";
             p_gctype_col.HeaderText = "GrassMaster version";
 
             // This choice is made once, at construction. Later unit changes are applied by index
@@ -101,7 +101,7 @@ namespace GrassTrack.DataGrid_Classes
             p_equation_col.HeaderText = "Equation (kg/ha)";
             p_offset_col.HeaderText = "Offset";
             p_date_col.HeaderText = "Download date";
-            p_date_col.DefaultCellStyle.Format = "dd'/'MM'/'yyyy hh:mm";
+            p_date_col.DefaultCellStyle.Format = "dd'/'MM'/'yyyy HH:mm";
             p_gctype_col.HeaderText = "GrassMaster version";
 
             if (GrassTrack.Properties.Settings.Default.Units == 0)
@@ -165,8 +165,8 @@ namespace GrassTrack.DataGrid_Classes
             p_nm.HeaderText = "Name";
             p_ar.HeaderText = "Area";
             p_dt.HeaderText = "Entry date";
-            // Both date columns use the 12-hour "hh" with no AM/PM marker.
-            p_dt.DefaultCellStyle.Format = "dd'/'MM'/'yyyy hh:mm";
+            // Both date columns use the 24-hour "HH".
+            p_dt.DefaultCellStyle.Format = "dd'/'MM'/'yyyy HH:mm";
             p_sc.HeaderText = "Soil CMR";
             p_ar0.HeaderText = "Raw air CMR";
             p_sa.HeaderText = "Sample count";
@@ -176,7 +176,7 @@ namespace GrassTrack.DataGrid_Classes
             p_tp.HeaderText = "Temperature (°C)";
             p_am.HeaderText = "Average dry matter";
             p_download.HeaderText = "Download date";
-            p_download.DefaultCellStyle.Format = "dd'/'MM'/'yyyy hh:mm";
+            p_download.DefaultCellStyle.Format = "dd'/'MM'/'yyyy HH:mm";
             p_gctype.HeaderText = "GrassMaster version";
             p_e_slope.HeaderText = "Equation slope";
             p_e_int.HeaderText = "Equation intercept";

@@ -31,7 +31,7 @@ namespace GrassTrack.Tests
         }
 
         /// <summary>
-        /// An empty CSV folder, and the model on the meter's port in Manual mode.
+        /// An empty CSV folder, and the model, with its columns, on the meter's port in Manual mode.
         /// </summary>
         internal static void Prepare(GrassMasterVersion model)
         {
@@ -45,6 +45,7 @@ namespace GrassTrack.Tests
             Settings.Default.SerialConnectionType = SerialConnectionType.Manual;
             Settings.Default.ManualConnectionPort = Meter.Port;
             Settings.Default.GrassMasterType = model;
+            DataGridManager.ReloadColumnHeaders();
             SerialManager.CloseSerialPort();
         }
 
@@ -61,6 +62,7 @@ namespace GrassTrack.Tests
             DataGridViewRow first = GT_Manager.RawData_GridView.Rows[0];
             Assert.Equal(new object[] { 1, "Front", 2.0f, new DateTime(2026, 11, 1, 8, 0, 0), 110 }, first.Cells.Cast<DataGridViewCell>().Take(5).Select(c => c.Value));
             Assert.Equal(1400f, first.Cells[11].Value);
+            Assert.Equal("01/11/2026 13:35", GT_Manager.RawData_GridView.Rows[5].Cells[3].FormattedValue);
             Assert.Equal(11, GT_Manager.Chart.Series["ChartData"].Points.Count);
         }
 
