@@ -409,11 +409,11 @@ namespace GrassTrack
         }
 
         /// <summary>
-        /// Returns the live row collection, not a copy. In imperial mode the area cells are
-        /// overwritten in place from acres to hectares, so the grid then shows hectares under an
-        /// "Area (ac)" header, and a second call would divide again, so UploadWindow calls it once.
+        /// In metric mode this is the live row collection. In imperial mode it is a copy of each
+        /// row with its area turned from acres into hectares, so the grid keeps its acres and each
+        /// upload converts them once.
         /// </summary>
-        public static DataGridViewRowCollection DataRowsToUpload ()
+        public static System.Collections.IEnumerable DataRowsToUpload ()
         {
             if (Properties.Settings.Default.Units == 0)
             {
@@ -421,10 +421,13 @@ namespace GrassTrack
             }
             
             // If imperial units are selected, need to convert the paddock area into metric for uploading.
-            DataGridViewRowCollection collection = GT_Manager.UploadData_GridView.Rows;
+            var collection = new System.Collections.Generic.List<DataGridViewRow>();
 
-            foreach (DataGridViewRow row in collection)
+            foreach (DataGridViewRow gridRow in GT_Manager.UploadData_GridView.Rows)
             {
+                DataGridViewRow row = new DataGridViewRow();
+                row.CreateCells(GT_Manager.UploadData_GridView, gridRow.Cells[0].Value, gridRow.Cells[1].Value, gridRow.Cells[2].Value, gridRow.Cells[3].Value);
+                collection.Add(row);
                 // The direct cast needs each area cell to hold a boxed float, as
                 // CreateNewUploadDataRow stores it. A null or any other type throws here.
                 float areaInAcres = (float)row.Cells[2].Value;

@@ -18,8 +18,7 @@ namespace GrassTrack.Forms
         public UploadWindow()
         {
             InitializeComponent();
-            // Only counted here: DataRowsToUpload, which DoWork calls, turns acres into hectares in
-            // place, so it must run once an upload.
+            // Only counted here: DoWork takes the rows from DataRowsToUpload.
             rowsToUpload = DataGridManager.UploadDataGridEntriesCount();
             timer.Start();
         }

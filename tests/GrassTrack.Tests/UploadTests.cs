@@ -71,6 +71,8 @@ namespace GrassTrack.Tests
                 UploadWindow window = Upload();
                 MainWindow.TickUntil(() => meter.Log.Contains("paddock list now holds 1"));
                 Assert.Contains("003,Acres      ,00040,00002", meter.Log);
+                // The list keeps its acres, so uploading it again sends the same area.
+                Assert.Equal(10f, GT_Manager.UploadData_GridView.Rows[0].Cells[2].Value);
                 window.Close();
             }
         }
