@@ -116,7 +116,7 @@ namespace GrassTrack
                         + "\nProcessorCount: " + Environment.ProcessorCount.ToString()
                         + "\nMessage: " + exception.Message
                         + "\nSource: " + exception.Source
-                        + "\nData: " + exception.Data
+                        + "\nData: " + string.Join(", ", exception.Data.Keys.Cast<object>().Select(key => key + " = " + exception.Data[key]))
                         + "\nTargetSite: " + exception.TargetSite
                         + "\nInnerException: " + exception.InnerException
                         + "\nStackTrace: " + exception.StackTrace;
