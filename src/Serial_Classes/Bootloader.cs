@@ -192,7 +192,7 @@ namespace GrassTrack.Serial_Classes
         }
 
         /// <summary>
-        /// Reads one framed reply byte by byte until an ETX that is not preceded by DLE, so an
+        /// Reads one framed reply byte by byte until an ETX that a DLE does not escape, so an
         /// escaped ETX inside the payload does not end the frame. Returns null when a read throws
         /// (for example a serial timeout) or, with CheckCRCs set, when the CRC does not match.
         /// </summary>
@@ -200,6 +200,7 @@ namespace GrassTrack.Serial_Classes
             List<byte> responseBytes = new List<byte>();
 
             bool done = false;
+            bool escaped = false;
             while (!done) { 
                 try{
                     responseBytes.Add((byte)GT_Manager.GrassMaster_SerialPort.ReadByte());
@@ -208,11 +209,12 @@ namespace GrassTrack.Serial_Classes
                     return null;
                 }
 
-                // The Count > 1 test means a lone first byte can never end the frame, and it keeps
-                // the index Count - 2 in range.
-                if (responseBytes.Count > 1 && responseBytes[responseBytes.Count - 1] == ETX && responseBytes[responseBytes.Count - 2] != DLE) {
+                // The Count > 1 test means a lone first byte can never end the frame. A DLE escapes
+                // only the byte after it, so an escaped DLE followed by ETX ends the frame.
+                if (responseBytes.Count > 1 && responseBytes[responseBytes.Count - 1] == ETX && !escaped) {
                     done = true;
                 }
+                escaped = !escaped && responseBytes[responseBytes.Count - 1] == DLE;
             }
 
             //Remove any 'Character Stuffing' bytes.
@@ -443,7 +445,7 @@ namespace GrassTrack.Serial_Classes
             for (int i = 0; i != tries; i++) {
                 response = ReadResponse(true);
 
-                if (response == null && i != tries) {
+                if (response == null && i == tries - 1) {
                     Console.Write("\nFAILED!!!            NO RESPONSE          TIMED OUT\n");
                     return 1;
                 }
@@ -471,8 +473,8 @@ namespace GrassTrack.Serial_Classes
                     Console.Write("\n" + BitConverter.ToString(new byte[] { (byte)((ulong)ADDRESS + (ulong)i >> 16), (byte)((ulong)ADDRESS + (ulong)i >> 8), (byte)((ulong)ADDRESS + (ulong)i) }) + ": ");
                 }
 
-                //verrify error
-                bool b1 = bytesToCompare[i] == responseBytes[i];
+                //verrify error: both bytes of the word
+                bool b1 = bytesToCompare[i] == responseBytes[i] && (i + 1 >= responseBytes.Count() || bytesToCompare[i + 1] == responseBytes[i + 1]);
 
                 if (!b1) {
                     Console.Write("[");
@@ -535,6 +537,10 @@ namespace GrassTrack.Serial_Classes
             Console.Write("GT: Bootloader VERIFYING CRCS OF FLASH MEMORY : ");
 
             var actual = ReadResponse(false);
+            if (actual == null) {
+                Console.Write("FAILED!!!            NO RESPONSE          TIMED OUT\n");
+                return 1;
+            }
             //convert to get 16 bit crcs
             List<byte> res = actual.ToList();
             // Removes STX and ETX. The remaining bytes are taken as little-endian pairs, and each

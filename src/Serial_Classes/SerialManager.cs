@@ -5,6 +5,7 @@ using System.IO.Ports;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Threading;
+using System.Globalization;
 
 namespace GrassTrack.Serial_Classes
 {
@@ -812,15 +813,19 @@ namespace GrassTrack.Serial_Classes
             }
             catch
             {
-                // Any exception lands here, including a parse failure. The port is left open on
-                // this path.
+                // A read that times out lands here. The port is closed on this path too.
                 Console.WriteLine("SerialManager: ReadLine timed out while waiting for a response from GrassMaster Pro. Is it turned on?");
+                CloseSerialPort();
 
                 return 0;
             }
             CloseSerialPort();
             
-            return float.Parse(firmwareVersionFloat);
+            // The meter writes its version with a decimal point whatever the culture; a reply that
+            // is not a number gives 0.
+            float firmwareVersion;
+            float.TryParse(firmwareVersionFloat, NumberStyles.Float, CultureInfo.InvariantCulture, out firmwareVersion);
+            return firmwareVersion;
         }
 
        

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using GrassTrack.Properties;
 using GrassTrack.Serial_Classes;
 using Xunit;
@@ -71,6 +73,17 @@ namespace GrassTrack.Tests
                 MainWindow.Call("mi_firmwareVersion_Click", null, EventArgs.Empty);
                 Assert.Contains("GrassMaster Pro firmware version: 2.14", closer.Texts.ToString());
                 Assert.Equal(2.14f, Settings.Default.GrassMasterProCurrentFirmwareVersion);
+                // The meter's "2.14" reads the same where the decimal separator is a comma.
+                CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
+                try
+                {
+                    Assert.Equal(2.14f, SerialManager.GetGMPFirmwareVersion());
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = culture;
+                }
             }
             using (MessageBoxCloser closer = new MessageBoxCloser())
             {
@@ -97,6 +110,34 @@ namespace GrassTrack.Tests
                 Assert.True(SerialManager.GrassMasterProIsPoweredOn());
             }
             File.Delete(hexFile);
+        }
+
+        [Fact]
+        public void ReadBackIsCheckedByteForByteAndASilentBootloaderFailsTheCrcCheck()
+        {
+            Setup();
+            using (new Meter("pro.txt"))
+            {
+                MainWindow.TickUntil(() => SerialManager.GrassMasterStatusText.Contains("connected on " + Meter.Port));
+                SerialManager.WriteLine("$B");
+                Assert.Contains("#B", SerialManager.ReadLine());
+                Assert.True(Bootloader.IsResponsive());
+                // A block whose CRC's high byte is 05, so its read-back frame ends DLE 05 ETX.
+                byte[] block = Enumerable.Repeat((byte)0xFF, 64).ToArray();
+                for (int i = 0; CRC.crc16(block) >> 8 != 5; i++)
+                {
+                    block[0] = (byte)i;
+                    block[2] = (byte)(i >> 8);
+                }
+                Assert.Equal(0, Bootloader.WriteFlashMemory(0, block));
+                Assert.Equal(0, Bootloader.VerifyFlashMemory(0, block));
+                block[1] ^= 1;
+                Assert.Equal(1, Bootloader.VerifyFlashMemory(0, block));
+
+                // Back in text mode, the meter leaves the CRC request unanswered.
+                Bootloader.StartApplicationFirmware();
+                Assert.Equal(1, Bootloader.VerifyCRCs());
+            }
         }
 
         [Fact]
