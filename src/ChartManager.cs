@@ -187,27 +187,27 @@ namespace GrassTrack
             for (int i = 0; i < pointList.Count(); i++)
             {
                 //kg per ha
-                if ((int)GrassTrack.Properties.Settings.Default.GrassMasterType == 0)
+                if (GrassTrack.Properties.Settings.Default.GrassMasterType == GrassMasterVersion.PRO)
                 {
                     //infer kg per ha..
-                    if ((int)GrassTrack.Properties.Settings.Default.Units == 0)
+                    if (GrassTrack.Properties.Settings.Default.Units == UnitsType.kg_ha)
                     {
-                        if ((int)GrassTrack.Properties.Settings.Default.ChartType == 0)
+                        if (GrassTrack.Properties.Settings.Default.ChartType == ChartType.MassPerArea)
                         {
                             pointList[i].YValues[0] = ((Paddock_GM_PRO)pointList[i].PaddockData).averageGrass_kg_per_ha;
                         }
-                        if ((int)GrassTrack.Properties.Settings.Default.ChartType == (int)ChartType.Mass)
+                        if (GrassTrack.Properties.Settings.Default.ChartType == ChartType.Mass)
                         {
                             pointList[i].YValues[0] = ((Paddock_GM_PRO)pointList[i].PaddockData).averageGrass_kg;
                         }
                     }
-                    if ((int)GrassTrack.Properties.Settings.Default.Units == (int)UnitsType.lb_ac)
+                    if (GrassTrack.Properties.Settings.Default.Units == UnitsType.lb_ac)
                     {
-                        if ((int)GrassTrack.Properties.Settings.Default.ChartType == 0)
+                        if (GrassTrack.Properties.Settings.Default.ChartType == ChartType.MassPerArea)
                         {
                             pointList[i].YValues[0] = ((Paddock_GM_PRO)pointList[i].PaddockData).averageGrass_lb_per_ac;
                         }
-                        if ((int)GrassTrack.Properties.Settings.Default.ChartType == (int)ChartType.Mass)
+                        if (GrassTrack.Properties.Settings.Default.ChartType == ChartType.Mass)
                         {
                             pointList[i].YValues[0] = ((Paddock_GM_PRO)pointList[i].PaddockData).averageGrass_lb;
                         }
@@ -216,11 +216,11 @@ namespace GrassTrack
 
                 if (GrassTrack.Properties.Settings.Default.GrassMasterType == GrassMasterVersion.TWO)
                 {
-                    if ((int)GrassTrack.Properties.Settings.Default.Units == 0)
+                    if (GrassTrack.Properties.Settings.Default.Units == UnitsType.kg_ha)
                     {
                         pointList[i].YValues[0] = ((Paddock_GM_2)pointList[i].PaddockData).DMT;
                     }
-                    if ((int)GrassTrack.Properties.Settings.Default.Units == (int)UnitsType.lb_ac)
+                    if (GrassTrack.Properties.Settings.Default.Units == UnitsType.lb_ac)
                     {
                         pointList[i].YValues[0] = GT_Manager.Convert_kgperha_To_lbperac(((Paddock_GM_2)pointList[i].PaddockData).DMT);
                     }
@@ -228,11 +228,11 @@ namespace GrassTrack
 
                 if (GrassTrack.Properties.Settings.Default.GrassMasterType == GrassMasterVersion.ONE)
                 {
-                    if ((int)GrassTrack.Properties.Settings.Default.Units == 0)
+                    if (GrassTrack.Properties.Settings.Default.Units == UnitsType.kg_ha)
                     {
                         pointList[i].YValues[0] = ((Paddock_GM_1)pointList[i].PaddockData).DMT;
                     }
-                    if ((int)GrassTrack.Properties.Settings.Default.Units == (int)UnitsType.lb_ac)
+                    if (GrassTrack.Properties.Settings.Default.Units == UnitsType.lb_ac)
                     {
                         pointList[i].YValues[0] = GT_Manager.Convert_kgperha_To_lbperac(((Paddock_GM_1)pointList[i].PaddockData).DMT);
                     }
@@ -277,7 +277,7 @@ namespace GrassTrack
                 pointList.Remove(removeMe);
             }
             //should the chart be ordered?
-            if ((int)GrassTrack.Properties.Settings.Default.ChartOrderingType == 0)
+            if (GrassTrack.Properties.Settings.Default.ChartOrderingType == GrassTrack.ChartOrderingType.GrassValue)
             {
                 // Sorted ascending and then reversed, so the chart reads from largest to smallest.
                 // ResetChartHeight relies on this order to find the tallest visible bar. Zero
@@ -440,7 +440,7 @@ namespace GrassTrack
             //set Y axis maximum
             if (GT_Manager.Chart.Series["ChartData"].Points.Count > 0)
             {
-                if ((int)GrassTrack.Properties.Settings.Default.ChartOrderingType == 0)
+                if (GrassTrack.Properties.Settings.Default.ChartOrderingType == GrassTrack.ChartOrderingType.GrassValue)
                 {
                     // If the pre-graze target is taller than the largest bar, the Y scale uses the
                     // target instead so the wedge line is not clipped.

@@ -97,9 +97,9 @@ namespace GrassTrack
         {
             if (Properties.Settings.Default.GrassMasterType == GrassMasterVersion.PRO)
             {
-                // Units == 0 means metric throughout this class, and any other value means
+                // Units kg_ha means metric throughout this class, and any other value means
                 // imperial.
-                if (Properties.Settings.Default.Units == 0)
+                if (Properties.Settings.Default.Units == UnitsType.kg_ha)
                 {
                     GT_Manager.RawData_GridView.Columns[2].HeaderText = "Area (ha)";
                     GT_Manager.RawData_GridView.Columns[11].HeaderText = "Average Dry Matter (kg/ha)";
@@ -117,7 +117,7 @@ namespace GrassTrack
             
             if (Properties.Settings.Default.GrassMasterType == GrassMasterVersion.TWO || Properties.Settings.Default.GrassMasterType == GrassMasterVersion.ONE)
             {
-                if (Properties.Settings.Default.Units == 0)
+                if (Properties.Settings.Default.Units == UnitsType.kg_ha)
                 {
                     GT_Manager.RawData_GridView.Columns[1].HeaderText = "DMT (kg/ha)";
                     GT_Manager.UploadData_GridView.Columns[2].HeaderText = "Area (ha)";
@@ -298,7 +298,7 @@ namespace GrassTrack
                                 // The values passed here must follow the 17 columns of
                                 // GM_PRO_Columns in order. Only area and average dry matter change
                                 // between the two unit branches.
-                                if (Properties.Settings.Default.Units == 0)
+                                if (Properties.Settings.Default.Units == UnitsType.kg_ha)
                                 {
                                     // Add metric
                                     GT_Manager.RawData_GridView.Rows.Add(
@@ -352,7 +352,7 @@ namespace GrassTrack
                                 // ONE and TWO rows have 7 values, in the order of GM_I_Columns and
                                 // GM_II_Columns. In imperial mode only DMT is converted, from
                                 // kg/ha to lb/ac; CMR, equation and offset are shown as stored.
-                                if (Properties.Settings.Default.Units == 0)
+                                if (Properties.Settings.Default.Units == UnitsType.kg_ha)
                                 {
                                     // Add metric
                                     GT_Manager.RawData_GridView.Rows.Add(PaddockGrassMaster.PaddockNumber, PaddockGrassMaster.DMT, PaddockGrassMaster.CMR, PaddockGrassMaster.Equation, PaddockGrassMaster.Offset, PaddockGrassMaster.DownloadDateTime, PaddockGrassMaster.GrassMasterVersion);
@@ -373,7 +373,7 @@ namespace GrassTrack
 
                             if (PaddockGrassMaster != null)
                             {
-                                if (Properties.Settings.Default.Units == 0)
+                                if (Properties.Settings.Default.Units == UnitsType.kg_ha)
                                 {
                                     // Add metric
                                     GT_Manager.RawData_GridView.Rows.Add(PaddockGrassMaster.PaddockNumber, PaddockGrassMaster.DMT, PaddockGrassMaster.CMR, PaddockGrassMaster.Equation, PaddockGrassMaster.Offset, PaddockGrassMaster.DownloadDateTime, PaddockGrassMaster.GrassMasterVersion);
@@ -415,7 +415,7 @@ namespace GrassTrack
         /// </summary>
         public static System.Collections.IEnumerable DataRowsToUpload ()
         {
-            if (Properties.Settings.Default.Units == 0)
+            if (Properties.Settings.Default.Units == UnitsType.kg_ha)
             {
                 return GT_Manager.UploadData_GridView.Rows;
             }

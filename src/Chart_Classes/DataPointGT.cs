@@ -58,11 +58,11 @@ namespace GrassTrack.Chart_Classes
                 paddockNumberString = "Paddock #: " + ((Paddock_GM_PRO)this.paddockData).PaddockNumber + "\nName: " + ((Paddock_GM_PRO)this.paddockData).name;
                 timeString = ((Paddock_GM_PRO)this.paddockData).EntryDateTime.ToShortTimeString();
                 dateString = ((Paddock_GM_PRO)this.paddockData).EntryDateTime.ToShortDateString();
-                // Units 0 is metric and any other value is imperial; ChartType 0 shows per-area
-                // cover and any other value shows total weight.
-                if ((int)Settings.Default.Units == 0)
+                // Units kg_ha is metric and any other value is imperial; ChartType MassPerArea shows
+                // per-area cover and any other value shows total weight.
+                if (Settings.Default.Units == UnitsType.kg_ha)
                 {
-                    if ((int)Settings.Default.ChartType == 0)
+                    if (Settings.Default.ChartType == ChartType.MassPerArea)
                     {
                         dmtString = ((Paddock_GM_PRO)this.paddockData).averageGrass_kg_per_ha.ToString();
                         returnString = paddockNumberString + "\nAverage dry matter (kg/ha): " + dmtString + "\nDate: " + timeString + "   " + dateString;
@@ -89,7 +89,7 @@ namespace GrassTrack.Chart_Classes
                 }
                 else
                 {
-                    if ((int)Settings.Default.ChartType == 0)
+                    if (Settings.Default.ChartType == ChartType.MassPerArea)
                     {
                         dmtString = ((Paddock_GM_PRO)this.paddockData).averageGrass_lb_per_ac.ToString();
                         returnString = paddockNumberString + "\nAverage dry matter (lb/ac): " + dmtString + "\nDate: " + timeString + "   " + dateString;
@@ -116,7 +116,7 @@ namespace GrassTrack.Chart_Classes
                 paddockNumberString = "Paddock #: " + ((Paddock_GM_2)this.paddockData).PaddockNumber;
                 timeString = ((Paddock_GM_2)this.paddockData).EntryDateTime.ToShortTimeString();
                 dateString = ((Paddock_GM_2)this.paddockData).EntryDateTime.ToShortDateString();
-                if ((int)Settings.Default.Units == 0)
+                if (Settings.Default.Units == UnitsType.kg_ha)
                 {
                     dmtString = ((Paddock_GM_2)this.paddockData).DMT.ToString();
                     returnString = paddockNumberString + "\nAverage dry matter (kg/ha): " + dmtString + "\nDate: " + timeString + "   " + dateString;
@@ -143,7 +143,7 @@ namespace GrassTrack.Chart_Classes
                 paddockNumberString = "Paddock #: " + ((Paddock_GM_1)this.paddockData).PaddockNumber;
                 timeString = ((Paddock_GM_1)this.paddockData).EntryDateTime.ToShortTimeString();
                 dateString = ((Paddock_GM_1)this.paddockData).EntryDateTime.ToShortDateString();
-                if ((int)Settings.Default.Units == 0)
+                if (Settings.Default.Units == UnitsType.kg_ha)
                 {
                     dmtString = ((Paddock_GM_1)this.paddockData).DMT.ToString();
                     returnString = paddockNumberString + "\nAverage dry matter (kg/ha): " + dmtString + "\nDate: " + timeString + "   " + dateString;

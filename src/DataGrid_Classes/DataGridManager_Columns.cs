@@ -45,7 +45,7 @@ namespace GrassTrack.DataGrid_Classes
 
             // This choice is made once, at construction. Later unit changes are applied by index
             // in RefreshColumnHeaders.
-            if (GrassTrack.Properties.Settings.Default.Units == 0)
+            if (GrassTrack.Properties.Settings.Default.Units == UnitsType.kg_ha)
             {
                 p_dmt_col.HeaderText = "DMT (kg/ha)";
             }
@@ -104,7 +104,7 @@ namespace GrassTrack.DataGrid_Classes
             p_date_col.DefaultCellStyle.Format = "dd'/'MM'/'yyyy HH:mm";
             p_gctype_col.HeaderText = "GrassMaster version";
 
-            if (GrassTrack.Properties.Settings.Default.Units == 0)
+            if (GrassTrack.Properties.Settings.Default.Units == UnitsType.kg_ha)
             {
                 p_dmt_col.HeaderText = "DMT (kg/ha)";
             }
@@ -184,7 +184,7 @@ namespace GrassTrack.DataGrid_Classes
             
             // The area and average dry matter headers are chosen from the Units setting at
             // construction. RefreshColumnHeaders rewrites the same two, at indexes 2 and 11.
-            if (GrassTrack.Properties.Settings.Default.Units == 0)
+            if (GrassTrack.Properties.Settings.Default.Units == UnitsType.kg_ha)
             {
                 p_ar.HeaderText = "Area (ha)";
                 p_am.HeaderText = "Average dry matter (kg/ha)";
