@@ -520,8 +520,6 @@ namespace GrassTrack
                     DataPointGT dp = (DataPointGT)GT_Manager.Chart.Series["ChartData"].Points[i];
                     String s = dp.GetZoomModeLabelString();
 
-                    SizeF textSize = chartGraphics.MeasureString(s, chartDrawFont);
-                    int textWidth = (int)textSize.Width;
                     int textHeight = (int)chartGraphics.MeasureString(s, chartDrawFont).Height;
 
                     // Centre of bar i in screen X, shifted by half the text height so that the

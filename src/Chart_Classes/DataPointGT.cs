@@ -55,9 +55,9 @@ namespace GrassTrack.Chart_Classes
             if (this.paddockData.GetType() == typeof(Paddock_GM_PRO))
             {
                 
-                paddockNumberString = "Paddock #: " + ((Paddock_GM_PRO)this.paddockData).PaddockNumber + "\nName: " + ((Paddock_GM_PRO)this.paddockData).name;
-                timeString = ((Paddock_GM_PRO)this.paddockData).EntryDateTime.ToShortTimeString();
-                dateString = ((Paddock_GM_PRO)this.paddockData).EntryDateTime.ToShortDateString();
+                paddockNumberString = "Paddock #: " + this.paddockData.PaddockNumber + "\nName: " + ((Paddock_GM_PRO)this.paddockData).name;
+                timeString = this.paddockData.EntryDateTime.ToShortTimeString();
+                dateString = this.paddockData.EntryDateTime.ToShortDateString();
                 // Units kg_ha is metric and any other value is imperial; ChartType MassPerArea shows
                 // per-area cover and any other value shows total weight.
                 if (Settings.Default.Units == UnitsType.kg_ha)
@@ -113,9 +113,9 @@ namespace GrassTrack.Chart_Classes
             {
                 // This type and Paddock_GM_1 have no name field and no total-weight mode, so
                 // ChartType is not consulted here.
-                paddockNumberString = "Paddock #: " + ((Paddock_GM_2)this.paddockData).PaddockNumber;
-                timeString = ((Paddock_GM_2)this.paddockData).EntryDateTime.ToShortTimeString();
-                dateString = ((Paddock_GM_2)this.paddockData).EntryDateTime.ToShortDateString();
+                paddockNumberString = "Paddock #: " + this.paddockData.PaddockNumber;
+                timeString = this.paddockData.EntryDateTime.ToShortTimeString();
+                dateString = this.paddockData.EntryDateTime.ToShortDateString();
                 if (Settings.Default.Units == UnitsType.kg_ha)
                 {
                     dmtString = ((Paddock_GM_2)this.paddockData).DMT.ToString();
@@ -140,9 +140,9 @@ namespace GrassTrack.Chart_Classes
             }
             else if (this.paddockData.GetType() == typeof(Paddock_GM_1))
             {
-                paddockNumberString = "Paddock #: " + ((Paddock_GM_1)this.paddockData).PaddockNumber;
-                timeString = ((Paddock_GM_1)this.paddockData).EntryDateTime.ToShortTimeString();
-                dateString = ((Paddock_GM_1)this.paddockData).EntryDateTime.ToShortDateString();
+                paddockNumberString = "Paddock #: " + this.paddockData.PaddockNumber;
+                timeString = this.paddockData.EntryDateTime.ToShortTimeString();
+                dateString = this.paddockData.EntryDateTime.ToShortDateString();
                 if (Settings.Default.Units == UnitsType.kg_ha)
                 {
                     dmtString = ((Paddock_GM_1)this.paddockData).DMT.ToString();
@@ -186,15 +186,15 @@ namespace GrassTrack.Chart_Classes
             {
                 // The fixed "dd/MM/yyyy" pattern ignores the short-date format used in the
                 // tooltip, so the label and tooltip can show the same date differently.
-                retString = "["+((Paddock_GM_PRO)this.paddockData).PaddockNumber.ToString() + "]   " + ((Paddock_GM_PRO)this.paddockData).name + "   " + ((Paddock_GM_PRO)this.paddockData).EntryDateTime.ToString("dd/MM/yyyy");
+                retString = "["+this.paddockData.PaddockNumber.ToString() + "]   " + ((Paddock_GM_PRO)this.paddockData).name + "   " + this.paddockData.EntryDateTime.ToString("dd/MM/yyyy");
             }
             else if (this.paddockData.GetType() == typeof(Paddock_GM_2))
             {
-                retString = "[" + ((Paddock_GM_2)this.paddockData).PaddockNumber.ToString() + "]    " + ((Paddock_GM_2)this.paddockData).EntryDateTime.ToString("dd/MM/yyyy");
+                retString = "[" + this.paddockData.PaddockNumber.ToString() + "]    " + this.paddockData.EntryDateTime.ToString("dd/MM/yyyy");
             }
             else if (this.paddockData.GetType() == typeof(Paddock_GM_1))
             {
-                retString = "[" + ((Paddock_GM_1)this.paddockData).PaddockNumber.ToString() + "]    " + ((Paddock_GM_1)this.paddockData).EntryDateTime.ToString("dd/MM/yyyy");
+                retString = "[" + this.paddockData.PaddockNumber.ToString() + "]    " + this.paddockData.EntryDateTime.ToString("dd/MM/yyyy");
             }
             return retString;
         }

@@ -59,8 +59,7 @@ namespace GrassTrack.Chart_Classes
         public static float Y_Value_at_X(float X)
         {
             // Example: with a gradient of -100 and an intercept of 2500, X = 4 gives 2100.
-            float value = (Gradient * X) + Y_Intercept;
-            return value;
+            return (Gradient * X) + Y_Intercept;
         }
         /// <summary>
         /// Calculates the distance (or "surplus" amount) from the specified DataPoint to the Feedwedge
@@ -71,8 +70,7 @@ namespace GrassTrack.Chart_Classes
         {
             // A positive result means the point sits above the wedge line. Only the first Y value
             // is used, and it is narrowed from double to float.
-            float value = (float)DataPoint.YValues[0] - FeedWedge.Y_Value_at_X((float)DataPoint.XValue);
-            return value;
+            return (float)DataPoint.YValues[0] - FeedWedge.Y_Value_at_X((float)DataPoint.XValue);
         }
     }
 }

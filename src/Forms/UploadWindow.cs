@@ -44,7 +44,7 @@ namespace GrassTrack.Forms
             }
             // Float division keeps the fraction from truncating to zero, e.g. 3 of 12 rows gives
             // 25.
-            statusBar.Value = (int) (((float) rowsUploaded/(float) rowsToUpload)*100);
+            statusBar.Value = (int) (((float) rowsUploaded/rowsToUpload)*100);
             t_status.Text = rowsUploaded + "/" + rowsToUpload;
             if (rowsUploaded == rowsToUpload)
             {
