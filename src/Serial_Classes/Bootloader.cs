@@ -57,8 +57,8 @@ namespace GrassTrack.Serial_Classes
         /// </summary>
         public static bool IsResponsive()
         {
-            int trys = 3;//3 trys
-            for (int i = 0; i < trys; i++)
+            int tries = 3;//3 tries
+            for (int i = 0; i < tries; i++)
             {
                 try
                 {
@@ -68,9 +68,9 @@ namespace GrassTrack.Serial_Classes
                     Write(new byte[] { STX });
                     Thread.Sleep(100);
 
-                    byte rad = (byte)GT_Manager.GrassMaster_SerialPort.ReadByte();
+                    byte reply = (byte)GT_Manager.GrassMaster_SerialPort.ReadByte();
 
-                    if (rad == 0x0F)
+                    if (reply == STX)
                     {
                         Console.WriteLine("GT: Bootloader is responsive.");
                         return true;
@@ -237,16 +237,16 @@ namespace GrassTrack.Serial_Classes
                 // The CRC covers only the bytes between the leading STX and the two CRC bytes. The
                 // last three bytes (CRC low, CRC high, ETX) and the first byte are dropped before
                 // it is calculated.
-                List<byte> responseWithoutSTXCMDETXandCRC = new List<byte>(responseBytes);
-                responseWithoutSTXCMDETXandCRC.RemoveRange((responseWithoutSTXCMDETXandCRC.Count - 1 - 2), 3);
-                responseWithoutSTXCMDETXandCRC.RemoveAt(0);
+                List<byte> responseWithoutSTXETXandCRC = new List<byte>(responseBytes);
+                responseWithoutSTXETXandCRC.RemoveRange((responseWithoutSTXETXandCRC.Count - 1 - 2), 3);
+                responseWithoutSTXETXandCRC.RemoveAt(0);
 
-                var crc = CRC.crc16(responseWithoutSTXCMDETXandCRC.ToArray());
+                var crc = CRC.crc16(responseWithoutSTXETXandCRC.ToArray());
                 // The received CRC is little endian: low byte first, then high byte. For example
                 // 0x34 followed by 0x12 gives 0x1234.
-                UInt16 crc2 = (UInt16)(responseBytes[responseBytes.Count - 1 - 2] + (responseBytes[responseBytes.Count - 1 - 1] * 256));
+                UInt16 receivedCrc = (UInt16)(responseBytes[responseBytes.Count - 1 - 2] + (responseBytes[responseBytes.Count - 1 - 1] * 256));
 
-                if (crc != crc2) {
+                if (crc != receivedCrc) {
                     Console.WriteLine("GT: Bootloader response error --> The calculated CRC and the received CRC of the bootloader response packet do not match.");
 
                     return null;
@@ -297,7 +297,7 @@ namespace GrassTrack.Serial_Classes
             bytes.Insert(0, STX);
             bytes.Add(ETX);
 
-            Console.Write("GT: Bootloader ERASING FLASH MEMORY AT 0x" + BitConverter.ToString(new byte[] { UPPER, MID, LOWER }) + " (" + (PAGESL * 64) + " bytes) : ");
+            Console.Write("GT: Bootloader ERASING FLASH MEMORY AT 0x" + BitConverter.ToString(new byte[] { UPPER, MID, LOWER }) + " (" + (PAGESL * ERASE_FLASH_BLOCKSIZE) + " bytes) : ");
             SerialManager.ClearSerialBuffers();
             Write(bytes.ToArray());
 
@@ -328,7 +328,7 @@ namespace GrassTrack.Serial_Classes
         public static int WriteFlashMemory(uint ADDRESS, byte[] DATA) {
             // The page count is rounded up. For example, 100 data bytes give Ceiling(1.5625) = 2
             // pages. The byte cast limits one call to 255 pages.
-            byte PAGESL = (byte)Math.Ceiling((float)DATA.Length / 64);                 //PAGESL = (Erase size in bytes) / 64 .     --64 is the Atxmega Erase Page Size
+            byte PAGESL = (byte)Math.Ceiling((float)DATA.Length / WRITE_FLASH_BLOCKSIZE);                 //PAGESL = (Erase size in bytes) / 64 .     --64 is the Atxmega Erase Page Size
             List<byte> bytes = new List<byte>();
             byte LOWER = (byte)(ADDRESS);
             byte MID = (byte)(ADDRESS >> 8);
@@ -360,7 +360,7 @@ namespace GrassTrack.Serial_Classes
             bytes.Insert(0, STX);
             bytes.Add(ETX);
 
-            Console.Write("GT: Bootloader WRITING FLASH MEMORY AT 0x" + BitConverter.ToString(new byte[] { (byte)(ADDRESS >> 16), (byte)(ADDRESS >> 8), (byte)(ADDRESS) }) + " (" + (PAGESL * 64) + " bytes) : ");
+            Console.Write("GT: Bootloader WRITING FLASH MEMORY AT 0x" + BitConverter.ToString(new byte[] { (byte)(ADDRESS >> 16), (byte)(ADDRESS >> 8), (byte)(ADDRESS) }) + " (" + (PAGESL * WRITE_FLASH_BLOCKSIZE) + " bytes) : ");
 
             SerialManager.ClearSerialBuffers();
             Write(bytes.ToArray());
@@ -474,9 +474,9 @@ namespace GrassTrack.Serial_Classes
                 }
 
                 //verrify error: both bytes of the word
-                bool b1 = bytesToCompare[i] == responseBytes[i] && (i + 1 >= responseBytes.Count() || bytesToCompare[i + 1] == responseBytes[i + 1]);
+                bool wordMatches = bytesToCompare[i] == responseBytes[i] && (i + 1 >= responseBytes.Count() || bytesToCompare[i + 1] == responseBytes[i + 1]);
 
-                if (!b1) {
+                if (!wordMatches) {
                     Console.Write("[");
                     if (i + 1 < responseBytes.Count()) {
                         Console.Write(BitConverter.ToString(responseBytes.ToArray(), i + 1, 1) );
@@ -561,11 +561,11 @@ namespace GrassTrack.Serial_Classes
             // FLASHMEMORY must already be loaded, and its length must be a multiple of
             // WRITE_FLASH_BLOCKSIZE; otherwise GetRange throws on the last partial block.
             while (FLASHMEMORY_INDEX < FLASHMEMORY.Length) {
-                List<byte> temp = FLASHMEMORY.ToList().GetRange((int)FLASHMEMORY_INDEX, (int)WRITE_FLASH_BLOCKSIZE);
+                List<byte> block = FLASHMEMORY.ToList().GetRange((int)FLASHMEMORY_INDEX, (int)WRITE_FLASH_BLOCKSIZE);
 
                 //CRC
-                generatedCRCs.Add((UInt32)CRC.crc16(temp.ToArray()));
-                FLASHMEMORY_INDEX += 64;
+                generatedCRCs.Add((UInt32)CRC.crc16(block.ToArray()));
+                FLASHMEMORY_INDEX += WRITE_FLASH_BLOCKSIZE;
             }
 
             for (int i = 0; i < responseCRCs.Count; i++) {
@@ -929,8 +929,8 @@ namespace GrassTrack.Serial_Classes
         /// parse becomes 0 and fails the check.
         /// </summary>
         public bool FinalDataIsValid() {
-            int individualRecordNumberLog = 0;
-            int vLineCount = 0;
+            int expectedRecordNumber = 0;
+            int lineCount = 0;
 
             // A download without its header line holds no data.
             if (downloadedLines.Count < 2) {
@@ -938,41 +938,41 @@ namespace GrassTrack.Serial_Classes
             }
 
             for (int i = 0; i < downloadedLines.Count; i++) {
-                string ss = downloadedLines[i];
-                vLineCount++;
+                string line = downloadedLines[i];
+                lineCount++;
 
-                if (vLineCount >= 4) {
+                if (lineCount >= 4) {
 
-                    individualRecordNumberLog++;
+                    expectedRecordNumber++;
 
                     if (GrassTrack.Properties.Settings.Default.GrassMasterType == GrassMasterVersion.ONE || GrassTrack.Properties.Settings.Default.GrassMasterType == GrassMasterVersion.TWO) {
                         // For models 1 and 2, the labelled columns are rewritten in place into
                         // plain comma-separated values, so the later CSV write sees the cleaned
                         // lines.
-                        ss = ss.Replace("PAD ", "");
-                        ss = ss.Replace("    DMT ", ",");
-                        ss = ss.Replace("    CMR ", ",");
-                        ss = ss.Replace("\r", "");
-                        ss = ss.Replace(" ", "");
-                        downloadedLines[i] = ss;
+                        line = line.Replace("PAD ", "");
+                        line = line.Replace("    DMT ", ",");
+                        line = line.Replace("    CMR ", ",");
+                        line = line.Replace("\r", "");
+                        line = line.Replace(" ", "");
+                        downloadedLines[i] = line;
                     }
 
-                    string[] substringLine = ss.Split(',');
+                    string[] substringLine = line.Split(',');
                     if (substringLine.Length < 2) {
                         return false;
                     }
 
-                    int cellValue = 0;
+                    int recordNumber = 0;
 
                     if (GrassTrack.Properties.Settings.Default.GrassMasterType == GrassMasterVersion.PRO) {
-                        int.TryParse(substringLine[1], out cellValue);
-                        if (cellValue != individualRecordNumberLog) {
+                        int.TryParse(substringLine[1], out recordNumber);
+                        if (recordNumber != expectedRecordNumber) {
                             return false;
                         }
                     }
                     if (GrassTrack.Properties.Settings.Default.GrassMasterType == GrassMasterVersion.ONE || GrassTrack.Properties.Settings.Default.GrassMasterType == GrassMasterVersion.TWO) {
-                        int.TryParse(substringLine[0], out cellValue);
-                        if (cellValue != individualRecordNumberLog) {
+                        int.TryParse(substringLine[0], out recordNumber);
+                        if (recordNumber != expectedRecordNumber) {
                             return false;
                         }
                     }
