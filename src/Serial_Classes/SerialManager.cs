@@ -40,22 +40,22 @@ namespace GrassTrack.Serial_Classes
 
 
         public static EventHandler Event_GM_StatusChange
-            = delegate (object param0, EventArgs param1) { ; };
+            = delegate (object sender, EventArgs e) { ; };
 
         public static EventHandler Event_GM_DownloadDisconnect
-            = delegate (object param0, EventArgs param1) { ; };
+            = delegate (object sender, EventArgs e) { ; };
         public static EventHandler Event_DownloadStarted
-            = delegate (object param0, EventArgs param1) { ; };
+            = delegate (object sender, EventArgs e) { ; };
         public static EventHandler Event_DownloadStopped
-            = delegate (object param0, EventArgs param1) { ; };
+            = delegate (object sender, EventArgs e) { ; };
         public static EventHandler Event_DownloadComplete
-            = delegate (object param0, EventArgs param1) { ; };
+            = delegate (object sender, EventArgs e) { ; };
         public static EventHandler Event_DownloadInvalid
-            = delegate (object param0, EventArgs param1) { ; };
+            = delegate (object sender, EventArgs e) { ; };
         public static EventHandler Event_DataLineReceived
-            = delegate (object param0, EventArgs param1) { ; };
+            = delegate (object sender, EventArgs e) { ; };
         public static EventHandler Event_AvailableSerialPorts_Changed
-            = delegate(object param0, EventArgs param1) { ; };
+            = delegate(object sender, EventArgs e) { ; };
         /// <summary>
         /// The Pro answers quickly, so a short read timeout finds a silent device fast.
         /// </summary>
@@ -453,23 +453,22 @@ namespace GrassTrack.Serial_Classes
                 {
                     // Checked only once, on the second line, because the header values needed for
                     // validation arrive in the first two lines.
-                    bool serialNumbersMatch;
-                    bool firmwareVersionMatch;
+                    bool headerLineInvalid;
+                    bool dataGMTypeInvalid;
 
-                    SerialDataProcessor.CheckInitialDataIsValid(out serialNumbersMatch, out firmwareVersionMatch);
-                    // Either flag cancels the download. The flags are treated as failures, so a
-                    // true value rejects the data.
-                    if (serialNumbersMatch || firmwareVersionMatch)
+                    SerialDataProcessor.CheckInitialDataIsValid(out headerLineInvalid, out dataGMTypeInvalid);
+                    // Either flag cancels the download.
+                    if (headerLineInvalid || dataGMTypeInvalid)
                     {
                         StopDownload();
 
-                        if (serialNumbersMatch)
+                        if (headerLineInvalid)
                         {
                             MessageBox.Show("Invalid data received. Download was started before GrassTrack was ready. Please disconnect the GrassMaster and try again.", "Error");
                         }
-                        if (!serialNumbersMatch)
+                        if (!headerLineInvalid)
                         {
-                            if (firmwareVersionMatch)
+                            if (dataGMTypeInvalid)
                             {
                                 MessageBox.Show("Data received did not match the expected GrassMaster version. To change connected GrassMaster options, see File -> Options.", "Error");
                             }
@@ -702,7 +701,7 @@ namespace GrassTrack.Serial_Classes
         }
         
         /// <summary>
-        /// Builds a fixed-width line. For example, paddock 7, no date, 85 kg/ha and Ryegrass gives
+        /// Builds a fixed-width line. For example, paddock 7, no name, 85 ha and Ryegrass gives
         /// "$1,007,           ,00850,00002\r\n".
         /// </summary>
         static string GeneratedUploadString(DataGridViewRow row)
@@ -719,10 +718,10 @@ namespace GrassTrack.Serial_Classes
             generatedUploadString += row.Cells[0].Value.ToString() + ",";
 
 
-            //Add space padded Date/Time string if it exists, else 11 spaces.
+            //Add space padded name if it exists, else 11 spaces.
             if (row.Cells[1].Value == null)
             {
-                // Eleven spaces keep the field width when the row has no date.
+                // Eleven spaces keep the field width when the row has no name.
                 generatedUploadString += "           ,";
             }
             else
@@ -738,20 +737,20 @@ namespace GrassTrack.Serial_Classes
             }
 
             //Add zero padded
-            float kgPerHa = float.Parse(row.Cells[2].Value.ToString());
+            float area = float.Parse(row.Cells[2].Value.ToString());
 
             // Rounded to one decimal, then multiplied by ten to get an integer. For example,
             // 1234.56 becomes 1234.6 and then 12346.
-            kgPerHa = (float)Math.Round(kgPerHa, 1);
-            kgPerHa *= 10;
+            area = (float)Math.Round(area, 1);
+            area *= 10;
             // The length test assumes ToString gives a plain integer with no decimal point. 85
             // becomes 850 and then "00850".
-            count = (5 - kgPerHa.ToString().Length);
+            count = (5 - area.ToString().Length);
             for (int i = 0; i < count; i++)
             {
                 generatedUploadString += "0";
             }
-            generatedUploadString += kgPerHa.ToString() + ",";
+            generatedUploadString += area.ToString() + ",";
 
             //Then convert the plant species to a padded int
             int selectedSpeciesInt = 1;
@@ -792,7 +791,7 @@ namespace GrassTrack.Serial_Classes
             DownloadAllowed = false;
             UploadAllowed = false;
 
-            string firmwareVersionFloat = "0";
+            string firmwareVersionText = "0";
             try
             {
                 int openSerialResult = OpenSerialPort();
@@ -801,14 +800,14 @@ namespace GrassTrack.Serial_Classes
                 ClearSerialBuffers();
                 if (openSerialResult != 0)
                 {                  
-                    return float.Parse(firmwareVersionFloat);
+                    return float.Parse(firmwareVersionText);
                 }
 
                 WriteLine("$V");
 
                 // The reply looks like "#V<version>". The prefix is removed and the rest is parsed
                 // as a float.
-                firmwareVersionFloat = ReadLine().Replace("#V", "").Trim();
+                firmwareVersionText = ReadLine().Replace("#V", "").Trim();
 
             }
             catch
@@ -824,7 +823,7 @@ namespace GrassTrack.Serial_Classes
             // The meter writes its version with a decimal point whatever the culture; a reply that
             // is not a number gives 0.
             float firmwareVersion;
-            float.TryParse(firmwareVersionFloat, NumberStyles.Float, CultureInfo.InvariantCulture, out firmwareVersion);
+            float.TryParse(firmwareVersionText, NumberStyles.Float, CultureInfo.InvariantCulture, out firmwareVersion);
             return firmwareVersion;
         }
 
