@@ -43,7 +43,7 @@ namespace GrassTrack
             
             if (Properties.Settings.Default.GrassMasterType == GrassMasterVersion.PRO)
             {
-                foreach (DataGridViewTextBoxColumn c in GMPRO_Columns.GetColumns)
+                foreach (DataGridViewTextBoxColumn c in GMPRO_Columns.Columns)
                 {
                     GT_Manager.RawData_GridView.Columns.Add(c);
                 }

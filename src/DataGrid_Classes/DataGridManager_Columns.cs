@@ -28,7 +28,7 @@ namespace GrassTrack.DataGrid_Classes
             var p_equation_col = new DataGridViewTextBoxColumn ();
             var p_offset_col = new DataGridViewTextBoxColumn ();
             var p_date_col = new DataGridViewTextBoxColumn ();
-            var p_gctype_col = new DataGridViewTextBoxColumn ();
+            var p_version_col = new DataGridViewTextBoxColumn ();
             
             p_no_col.HeaderText = "GM Paddock #";
             p_dmt_col.HeaderText = "DMT";
@@ -41,7 +41,7 @@ namespace GrassTrack.DataGrid_Classes
             // "HH" is the 24-hour clock, so 09:00 and 21:00 stay apart. The quoted slashes keep
             // "/" literal instead of the culture's date separator.
             p_date_col.DefaultCellStyle.Format = "dd'/'MM'/'yyyy HH:mm";
-            p_gctype_col.HeaderText = "GrassMaster version";
+            p_version_col.HeaderText = "GrassMaster version";
 
             // This choice is made once, at construction. Later unit changes are applied by index
             // in RefreshColumnHeaders.
@@ -60,7 +60,7 @@ namespace GrassTrack.DataGrid_Classes
             columns.Add(p_equation_col);
             columns.Add(p_offset_col);
             columns.Add(p_date_col);
-            columns.Add(p_gctype_col);
+            columns.Add(p_version_col);
             
             foreach (var x in columns)
             {
@@ -93,7 +93,7 @@ namespace GrassTrack.DataGrid_Classes
             var p_equation_col = new DataGridViewTextBoxColumn ();
             var p_offset_col = new DataGridViewTextBoxColumn ();
             var p_date_col = new DataGridViewTextBoxColumn ();
-            var p_gctype_col = new DataGridViewTextBoxColumn ();
+            var p_version_col = new DataGridViewTextBoxColumn ();
             
             p_no_col.HeaderText = "GM Paddock #";
             p_dmt_col.HeaderText = "DMT";
@@ -102,7 +102,7 @@ namespace GrassTrack.DataGrid_Classes
             p_offset_col.HeaderText = "Offset";
             p_date_col.HeaderText = "Download date";
             p_date_col.DefaultCellStyle.Format = "dd'/'MM'/'yyyy HH:mm";
-            p_gctype_col.HeaderText = "GrassMaster version";
+            p_version_col.HeaderText = "GrassMaster version";
 
             if (GrassTrack.Properties.Settings.Default.Units == UnitsType.kg_ha)
             {
@@ -119,7 +119,7 @@ namespace GrassTrack.DataGrid_Classes
             columns.Add(p_equation_col);
             columns.Add(p_offset_col);
             columns.Add(p_date_col);
-            columns.Add(p_gctype_col);
+            columns.Add(p_version_col);
             
             foreach (var x in columns)
             {
@@ -135,11 +135,7 @@ namespace GrassTrack.DataGrid_Classes
     /// </summary>
     class GM_PRO_Columns
     {
-        /// <summary>
-        /// This is a public field, not a method, which is why ReloadColumnHeaders reads it without
-        /// parentheses.
-        /// </summary>
-        public List<DataGridViewTextBoxColumn> GetColumns = new List<DataGridViewTextBoxColumn> ();
+        public List<DataGridViewTextBoxColumn> Columns = new List<DataGridViewTextBoxColumn> ();
 
         public GM_PRO_Columns ()
         {
@@ -148,15 +144,15 @@ namespace GrassTrack.DataGrid_Classes
             var p_ar = new DataGridViewTextBoxColumn ();
             var p_dt = new DataGridViewTextBoxColumn ();
             var p_sc = new DataGridViewTextBoxColumn ();
-            var p_ar0 = new DataGridViewTextBoxColumn ();
-            var p_sa = new DataGridViewTextBoxColumn ();
+            var p_raw_air = new DataGridViewTextBoxColumn ();
+            var p_samples = new DataGridViewTextBoxColumn ();
             var p_gc = new DataGridViewTextBoxColumn ();
             var p_gt = new DataGridViewTextBoxColumn ();
             var p_dm = new DataGridViewTextBoxColumn ();
             var p_tp = new DataGridViewTextBoxColumn ();
             var p_am = new DataGridViewTextBoxColumn ();
             var p_download = new DataGridViewTextBoxColumn ();
-            var p_gctype = new DataGridViewTextBoxColumn ();
+            var p_version = new DataGridViewTextBoxColumn ();
             var p_e_slope = new DataGridViewTextBoxColumn ();
             var p_e_int = new DataGridViewTextBoxColumn ();
             var p_e_units = new DataGridViewTextBoxColumn ();
@@ -168,8 +164,8 @@ namespace GrassTrack.DataGrid_Classes
             // Both date columns use the 24-hour "HH".
             p_dt.DefaultCellStyle.Format = "dd'/'MM'/'yyyy HH:mm";
             p_sc.HeaderText = "Soil CMR";
-            p_ar0.HeaderText = "Raw air CMR";
-            p_sa.HeaderText = "Sample count";
+            p_raw_air.HeaderText = "Raw air CMR";
+            p_samples.HeaderText = "Sample count";
             p_gc.HeaderText = "Grass CMR";
             p_gt.HeaderText = "Grass Type";
             p_dm.HeaderText = "Dry matter %";
@@ -177,7 +173,7 @@ namespace GrassTrack.DataGrid_Classes
             p_am.HeaderText = "Average dry matter";
             p_download.HeaderText = "Download date";
             p_download.DefaultCellStyle.Format = "dd'/'MM'/'yyyy HH:mm";
-            p_gctype.HeaderText = "GrassMaster version";
+            p_version.HeaderText = "GrassMaster version";
             p_e_slope.HeaderText = "Equation slope";
             p_e_int.HeaderText = "Equation intercept";
             p_e_units.HeaderText = "Equation units";
@@ -195,25 +191,25 @@ namespace GrassTrack.DataGrid_Classes
                 p_am.HeaderText = "Average dry matter (lb/ac)";
             }
             
-            GetColumns.Add(p_no);
-            GetColumns.Add(p_nm);
-            GetColumns.Add(p_ar);
-            GetColumns.Add(p_dt);
-            GetColumns.Add(p_sc);
-            GetColumns.Add(p_ar0);
-            GetColumns.Add(p_sa);
-            GetColumns.Add(p_gc);
-            GetColumns.Add(p_gt);
-            GetColumns.Add(p_dm);
-            GetColumns.Add(p_tp);
-            GetColumns.Add(p_am);
-            GetColumns.Add(p_download);
-            GetColumns.Add(p_gctype);
-            GetColumns.Add(p_e_slope);
-            GetColumns.Add(p_e_int);
-            GetColumns.Add(p_e_units);
+            Columns.Add(p_no);
+            Columns.Add(p_nm);
+            Columns.Add(p_ar);
+            Columns.Add(p_dt);
+            Columns.Add(p_sc);
+            Columns.Add(p_raw_air);
+            Columns.Add(p_samples);
+            Columns.Add(p_gc);
+            Columns.Add(p_gt);
+            Columns.Add(p_dm);
+            Columns.Add(p_tp);
+            Columns.Add(p_am);
+            Columns.Add(p_download);
+            Columns.Add(p_version);
+            Columns.Add(p_e_slope);
+            Columns.Add(p_e_int);
+            Columns.Add(p_e_units);
             
-            foreach (var x in GetColumns)
+            foreach (var x in Columns)
             {
                 x.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
                 x.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;

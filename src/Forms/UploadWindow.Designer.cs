@@ -120,7 +120,7 @@ namespace GrassTrack.Forms
             this.Name = "UploadWindow";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Upload Paddocks";
-            this.Load += new System.EventHandler(this.UploadStatusDialog_Load);
+            this.Load += new System.EventHandler(this.UploadWindow_Load);
             this.groupBox1.ResumeLayout(false);
             this.ResumeLayout(false);
 

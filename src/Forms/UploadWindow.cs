@@ -67,7 +67,7 @@ namespace GrassTrack.Forms
             PFORM.Enabled = true;
         }
 
-        private void UploadStatusDialog_Load(object sender, EventArgs e)
+        private void UploadWindow_Load(object sender, EventArgs e)
         {
 
         }
